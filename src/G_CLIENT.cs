@@ -57,6 +57,8 @@ public class G_CLIENT : MonoBehaviour
 		{
 			G_SCENE.instance.Scene_change (2);
 			G_CLIENT_DATA.instance.g_json_stage_info = temp_json [0];
+			G_CLIENT_DATA.instance.g_s_choice_stage = a_stage;
+			G_CLIENT_DATA.instance.g_i_now_stage_no = (int)temp_json [0][0].GetField ("stage_no").i;
 			G_INIT.instance.draw_char_icon_init ();
 			V_GAME.instance.init_game ();
 		}

@@ -136,11 +136,11 @@ public class G_HTTP : MonoBehaviour
                     }
                     else if (G_CLIENT_DATA.instance.getset_langauge == 4)
                     {
-                        G_POPUP.instance.pop_notice_ok_open("Periksa server sekitar 30 menit.");
+                        G_POPUP.instance.pop_notice_ok_open("Kiểm tra máy chủ trong khoảng 30 phút.");
                     }
                     else if (G_CLIENT_DATA.instance.getset_langauge == 5)
                     {
-                        G_POPUP.instance.pop_notice_ok_open("Kiểm tra máy chủ trong khoảng 30 phút.");
+                        G_POPUP.instance.pop_notice_ok_open("Periksa server sekitar 30 menit.");
                     }
                     else
                     {
@@ -166,11 +166,11 @@ public class G_HTTP : MonoBehaviour
                     }
                     else if (G_CLIENT_DATA.instance.getset_langauge == 4)
                     {
-                        G_POPUP.instance.pop_notice_ok_open("Periksa server sekitar 60 menit.");
+                        G_POPUP.instance.pop_notice_ok_open("Kiểm tra máy chủ trong khoảng 60 phút.");
                     }
                     else if (G_CLIENT_DATA.instance.getset_langauge == 5)
                     {
-                        G_POPUP.instance.pop_notice_ok_open("Kiểm tra máy chủ trong khoảng 60 phút.");
+                        G_POPUP.instance.pop_notice_ok_open("Periksa server sekitar 60 menit.");
                     }
                     else
                     {

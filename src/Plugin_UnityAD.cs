@@ -53,6 +53,11 @@ public class Plugin_UnityAD : MonoBehaviour
 		{
 			Advertisement.Initialize(gameId, false);
 		}
+
+		AndroidAdMob.Client.OnRewarded += HandleOnRewarded;
+		AndroidAdMob.Client.OnRewardedVideoAdClosed += HandleOnRewardedVideoAdClosed;
+		AndroidAdMob.Client.OnRewardedVideoAdFailedToLoad += HandleOnRewardedVideoAdFailedToLoad;
+		AndroidAdMob.Client.OnRewardedVideoLoaded += HandleOnRewardedVideoLoaded;
 	}
 
     /// <summary>

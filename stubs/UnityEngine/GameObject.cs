@@ -1,0 +1,159 @@
+// Stand-in for the game engine (UnityEngine): GameObject, with its components, active state,
+// tag, layer and messages.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public sealed class GameObject : Object
+	{
+		internal readonly List<Component> m_components = new List<Component>();
+		internal Transform m_transform;
+		internal bool m_active_self = true;
+		internal bool m_keep_on_load;
+		internal bool m_is_asset;
+		string m_tag = "Untagged";
+
+		public int layer;
+
+		public GameObject() : this("New Game Object") { }
+
+		public GameObject(string a_name)
+		{
+			name = a_name;
+			m_transform = new Transform();
+			m_transform.m_gameObject = this;
+			m_components.Add(m_transform);
+			Engine.register_object(this);
+			Engine.register_component(m_transform);
+			m_transform.m_awoken = !Engine.loading;
+		}
+
+		public GameObject(string a_name, params Type[] a_components) : this(a_name)
+		{
+			foreach (Type t in a_components)
+				AddComponent(t);
+		}
+
+		public Transform transform { get { return m_transform; } }
+		public GameObject gameObject { get { return this; } }
+
+		public string tag
+		{
+			get { return m_tag; }
+			set { m_tag = value ?? "Untagged"; }
+		}
+
+		public bool CompareTag(string a_tag) { return m_tag == a_tag; }
+
+		public bool activeSelf { get { return m_active_self; } }
+
+		public bool activeInHierarchy
+		{
+			get
+			{
+				if (m_destroyed || !m_active_self)
+					return false;
+				Transform p = m_transform.m_parent;
+				return ReferenceEquals(p, null) || p.gameObject.activeInHierarchy;
+			}
+		}
+
+		/// <summary>Turns the object on or off; components of the objects whose activeInHierarchy
+		/// changes get Awake/OnEnable or OnDisable.</summary>
+		public void SetActive(bool a_value)
+		{
+			if (m_destroyed || m_active_self == a_value)
+				return;
+			List<KeyValuePair<GameObject, bool>> before = Engine.active_states(this);
+			m_active_self = a_value;
+			Engine.apply_active_states(before);
+		}
+
+		public Component AddComponent(Type a_type) { return Engine.add_component(this, a_type, true); }
+		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
+
+		public Component GetComponent(Type a_type)
+		{
+			foreach (Component c in m_components)
+				if (!c.m_destroyed && a_type.IsInstanceOfType(c))
+					return c;
+			return null;
+		}
+
+		public T GetComponent<T>()
+		{
+			foreach (Component c in m_components)
+				if (!c.m_destroyed && c is T)
+					return (T)(object)c;
+			return default(T);
+		}
+
+		public T[] GetComponents<T>()
+		{
+			List<T> list = new List<T>();
+			foreach (Component c in m_components)
+				if (!c.m_destroyed && c is T)
+					list.Add((T)(object)c);
+			return list.ToArray();
+		}
+
+		public Component[] GetComponents(Type a_type)
+		{
+			List<Component> list = new List<Component>();
+			foreach (Component c in m_components)
+				if (!c.m_destroyed && a_type.IsInstanceOfType(c))
+					list.Add(c);
+			return list.ToArray();
+		}
+
+		public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
+		public T GetComponentInChildren<T>(bool a_includeInactive)
+		{
+			T[] all = GetComponentsInChildren<T>(a_includeInactive);
+			return all.Length > 0 ? all[0] : default(T);
+		}
+
+		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
+		public T[] GetComponentsInChildren<T>(bool a_includeInactive)
+		{
+			List<T> list = new List<T>();
+			collect(this, a_includeInactive, list);
+			return list.ToArray();
+		}
+
+		static void collect<T>(GameObject a_go, bool a_includeInactive, List<T> a_list)
+		{
+			if (!a_includeInactive && !a_go.activeInHierarchy)
+				return;
+			foreach (Component c in a_go.m_components)
+				if (!c.m_destroyed && c is T)
+					a_list.Add((T)(object)c);
+			foreach (Transform child in a_go.m_transform.m_children)
+				collect(child.gameObject, a_includeInactive, a_list);
+		}
+
+		public void SendMessage(string a_method) { SendMessage(a_method, null, SendMessageOptions.RequireReceiver); }
+		public void SendMessage(string a_method, object a_value) { SendMessage(a_method, a_value, SendMessageOptions.RequireReceiver); }
+		public void SendMessage(string a_method, SendMessageOptions a_options) { SendMessage(a_method, null, a_options); }
+
+		/// <summary>Calls the method of that name (any visibility) on every script of this object.</summary>
+		public void SendMessage(string a_method, object a_value, SendMessageOptions a_options)
+		{
+			if (!activeInHierarchy)
+				return;
+			bool received = false;
+			foreach (Component c in m_components.ToArray())
+				if (c is MonoBehaviour && !c.m_destroyed)
+					received |= Engine.send(c, a_method, a_value);
+			if (!received && a_options == SendMessageOptions.RequireReceiver)
+				Debug.LogError("SendMessage " + a_method + " has no receiver!");
+		}
+	}
+
+	public enum SendMessageOptions
+	{
+		RequireReceiver = 0,
+		DontRequireReceiver = 1
+	}
+}
