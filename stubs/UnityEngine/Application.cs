@@ -46,9 +46,7 @@ namespace UnityEngine
 		public static int targetFrameRate { get; set; } = -1;
 
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
-		public static string identifier { get { return "com.daltatia.larvaaction"; } }
-		public static string bundleIdentifier { get { return identifier; } }
-		public static string version { get { return "1.0"; } }
+		public static string identifier { get; set; } = "";
 
 		public static void Quit()
 		{
