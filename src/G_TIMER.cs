@@ -102,9 +102,9 @@ public class G_TIMER : MonoBehaviour
 		buff_ad_speed_TimerEndTimestamp = ReadTimestamp("buff_ad_speed_TIme",	UnbiasedTime.Instance.Now().AddSeconds(m_ad_Speed));
 		buff_ad_attack_TimerEndTimestamp = ReadTimestamp("buff_ad_attack_TIme",	UnbiasedTime.Instance.Now().AddSeconds(m_ad_Attack));
 
-		buff_iap_def_TimerEndTimestamp = ReadTimestamp("buff_iap_def_TIme",			UnbiasedTime.Instance.Now());
-		buff_iap_speed_TimerEndTimestamp = ReadTimestamp("buff_iap_speed_TIme",		UnbiasedTime.Instance.Now());
-		buff_iap_attack_TimerEndTimestamp = ReadTimestamp("buff_iap_attack_TIme",	UnbiasedTime.Instance.Now());
+		buff_iap_def_TimerEndTimestamp = ReadTimestamp("buff_iap_def_TIme",			UnbiasedTime.Instance.Now().AddSeconds(m_iap_Def));
+		buff_iap_speed_TimerEndTimestamp = ReadTimestamp("buff_iap_speed_TIme",		UnbiasedTime.Instance.Now().AddSeconds(m_iap_Speed));
+		buff_iap_attack_TimerEndTimestamp = ReadTimestamp("buff_iap_attack_TIme",	UnbiasedTime.Instance.Now().AddSeconds(m_iap_Attack));
 
 		calc_sassge();
 		calc_event();

@@ -165,8 +165,9 @@ public class EventTests
 		Assert.Equal(1.5f, c.m_f_defBuff);
 		Assert.Equal(1.2f, c.m_f_powerBuff);
 		Assert.Equal(2f, Time.timeScale);
-		// the attack buff's 30 minutes are up; the others go on
+		// the attack buff's times are up; the others go on
 		move_back("buff_ad_attack_TIme", 1);
+		move_back("buff_iap_attack_TIme", 1);
 		Harness.run("wait 1.5");
 		Assert.Equal(0, G_CLIENT_DATA.instance.getset_buff_attack);
 		Assert.Equal(1f, c.m_f_powerBuff);
