@@ -71,7 +71,9 @@ public class G_INIT : MonoBehaviour {
 		for(int i=0; i<m_label_equip_list.Length; i++){
 			int n = first + i;
 			if(n < equips.Count){
-				m_label_equip_list[i].text = equips[n].GetField("equip_name").str + " Lv" + equips[n].GetField("equip_level").i;
+				m_label_equip_list[i].text = equip_name((int)equips[n].GetField("equip_no").i) + " Lv" + equips[n].GetField("equip_level").i;
+				if(equips[n].GetField("equip_up").i > 0)
+					m_label_equip_list[i].text += " +" + equips[n].GetField("equip_up").i;
 				if(equips[n].GetField("equip_join").i == 1)
 					m_label_equip_list[i].text += " (" + char_name((int)equips[n].GetField("equip_char_id").i) + ")";
 			}
@@ -184,6 +186,16 @@ public class G_INIT : MonoBehaviour {
 		}
 		if(a_info == string.Empty && a_labels.Length > 0)
 			a_labels[0].text = G_LANGUAGE.instance.m_string_vs_data_x;
+	}
+
+	// The catalog's name: the owned row's equip_name is a placeholder that G_DB writes.
+	string equip_name(int a_equip_no){
+		JSONObject equips = G_CLIENT_DATA.instance.g_json_equip_set_list;
+		for(int i=0; i<equips.Count; i++){
+			if((int)equips[i].GetField("equip_no").i == a_equip_no)
+				return equips[i].GetField("equip_name").str;
+		}
+		return string.Empty;
 	}
 
 	string char_name(int a_char_no){

@@ -139,7 +139,7 @@ public class G_POPUP : MonoBehaviour {
 		JSONObject equips = G_CLIENT_DATA.instance.g_json_equip_get_list;
 		for(int i=0; i<equips.Count; i++){
 			if((int)equips[i].GetField("equip_char_id").i == a_char_no && (int)equips[i].GetField("equip_join").i == 1)
-				s += "\n" + equips[i].GetField("equip_name").str + " Lv" + equips[i].GetField("equip_level").i;
+				s += "\n" + equip_name((int)equips[i].GetField("equip_no").i, (int)equips[i].GetField("equip_kind").i) + " Lv" + equips[i].GetField("equip_level").i;
 		}
 		m_label_equip_character.text = s;
 		obj_pop[7].SetActive(true);

@@ -335,6 +335,8 @@ namespace UnityEngine
 	{
 		static System.Random s_random = new System.Random();
 
+		public static void InitState(int seed) { s_random = new System.Random(seed); }
+
 		public static int Range(int min, int max)
 		{
 			if (max <= min)
