@@ -2,18 +2,21 @@
 # Starts the game: builds it, starts the game server stand-in on a free loopback port, then runs the
 # game host with the commands read from standard input (one a line); stops the server at the end.
 # Usage: bash start.sh [--data DIR (default ./data)] [--lang SystemLanguage (default English)] [--port N]
+#   [--candy N (the server gives new accounts N candy)] [--notice N (the server's notice code, 1 or 2)]
 # Example: printf 'wait 2\ntap LogIn ConncetButtonPress\nwait 3\nshow\n' | bash start.sh
 set -e
 cd "$(dirname "$0")"
 data=./data
 lang=English
 port=
+server_options=()
 while [ $# -gt 0 ]; do
 	case "$1" in
 		--data) data=$2; shift 2 ;;
 		--lang) lang=$2; shift 2 ;;
 		--port) port=$2; shift 2 ;;
-		*) echo "usage: bash start.sh [--data DIR] [--lang LANGUAGE] [--port N]" >&2; exit 2 ;;
+		--candy|--notice) server_options+=("$1" "$2"); shift 2 ;;
+		*) echo "usage: bash start.sh [--data DIR] [--lang LANGUAGE] [--port N] [--candy N] [--notice N]" >&2; exit 2 ;;
 	esac
 done
 
@@ -30,7 +33,7 @@ if [ -z "$port" ]; then
 fi
 url="http://127.0.0.1:$port/"
 
-dotnet stubs/GameServer/bin/Release/net10.0/GameServer.dll --url "$url" >&2 &
+dotnet stubs/GameServer/bin/Release/net10.0/GameServer.dll --url "$url" "${server_options[@]}" >&2 &
 server=$!
 trap 'kill $server 2>/dev/null; wait $server 2>/dev/null || true' EXIT
 
