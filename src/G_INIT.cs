@@ -189,7 +189,7 @@ public class G_INIT : MonoBehaviour {
 	}
 
 	// The catalog's name: the owned row's equip_name is a placeholder that G_DB writes.
-	string equip_name(int a_equip_no){
+	public string equip_name(int a_equip_no){
 		JSONObject equips = G_CLIENT_DATA.instance.g_json_equip_set_list;
 		for(int i=0; i<equips.Count; i++){
 			if((int)equips[i].GetField("equip_no").i == a_equip_no)
@@ -198,7 +198,7 @@ public class G_INIT : MonoBehaviour {
 		return string.Empty;
 	}
 
-	string char_name(int a_char_no){
+	public string char_name(int a_char_no){
 		JSONObject chars = G_CLIENT_DATA.instance.g_json_char_set_list;
 		for(int i=0; i<chars.Count; i++){
 			if((int)chars[i].GetField("character_no").i == a_char_no)

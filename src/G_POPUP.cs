@@ -93,9 +93,9 @@ public class G_POPUP : MonoBehaviour {
 		if(a_kind == 1)
 			m_label_stage_finish.text = "GOLD +" + a_value;
 		else if(a_kind == 2)
-			m_label_stage_finish.text = "EQUIP " + equip_name(a_value, a_value2);
+			m_label_stage_finish.text = "EQUIP " + G_INIT.instance.equip_name(a_value);
 		else if(a_kind == 4)
-			m_label_stage_finish.text = "CHARACTER " + char_name(a_value);
+			m_label_stage_finish.text = "CHARACTER " + G_INIT.instance.char_name(a_value);
 		obj_pop[4].SetActive(true);
 	}
 
@@ -135,18 +135,18 @@ public class G_POPUP : MonoBehaviour {
 
 	// The equipment popup for one character: its name and the equipment it wears.
 	public void pop_equip_reset_character(int a_char_no){
-		string s = char_name(a_char_no);
+		string s = G_INIT.instance.char_name(a_char_no);
 		JSONObject equips = G_CLIENT_DATA.instance.g_json_equip_get_list;
 		for(int i=0; i<equips.Count; i++){
 			if((int)equips[i].GetField("equip_char_id").i == a_char_no && (int)equips[i].GetField("equip_join").i == 1)
-				s += "\n" + equip_name((int)equips[i].GetField("equip_no").i, (int)equips[i].GetField("equip_kind").i) + " Lv" + equips[i].GetField("equip_level").i;
+				s += "\n" + G_INIT.instance.equip_name((int)equips[i].GetField("equip_no").i) + " Lv" + equips[i].GetField("equip_level").i;
 		}
 		m_label_equip_character.text = s;
 		obj_pop[7].SetActive(true);
 	}
 
 	public void on_egg_effect_play(int a_char_no, int a_item_case){
-		m_label_egg_result.text = char_name(a_char_no);
+		m_label_egg_result.text = G_INIT.instance.char_name(a_char_no);
 		obj_pop[8].SetActive(true);
 	}
 
@@ -195,23 +195,5 @@ public class G_POPUP : MonoBehaviour {
 	// The mission list's tab (0 the day's missions); the rows are written by G_CLIENT_DATA's setters.
 	public void on_mission_btn(int a_tab){
 		G_INIT.instance.draw_mission_mark();
-	}
-
-	string char_name(int a_char_no){
-		JSONObject chars = G_CLIENT_DATA.instance.g_json_char_set_list;
-		for(int i=0; i<chars.Count; i++){
-			if((int)chars[i].GetField("character_no").i == a_char_no)
-				return chars[i].GetField("character_name").str;
-		}
-		return string.Empty;
-	}
-
-	string equip_name(int a_equip_no, int a_equip_kind){
-		JSONObject equips = G_CLIENT_DATA.instance.g_json_equip_set_list;
-		for(int i=0; i<equips.Count; i++){
-			if((int)equips[i].GetField("equip_no").i == a_equip_no && (int)equips[i].GetField("equip_kind").i == a_equip_kind)
-				return equips[i].GetField("equip_name").str;
-		}
-		return string.Empty;
 	}
 }
