@@ -34,19 +34,6 @@ public class JSONObject
 		n = a_value;
 	}
 
-	public JSONObject(float a_value)
-	{
-		type = Type.NUMBER;
-		n = a_value;
-		i = (long)a_value;
-	}
-
-	public JSONObject(bool a_value)
-	{
-		type = Type.BOOL;
-		b = a_value;
-	}
-
 	public JSONObject(string a_value)
 	{
 		type = Type.STRING;
@@ -64,12 +51,6 @@ public class JSONObject
 		set { list[a_index] = value; }
 	}
 
-	public JSONObject this[string a_key]
-	{
-		get { return GetField(a_key); }
-		set { SetField(a_key, value); }
-	}
-
 	// Appends an item (the value becomes an array unless it is already an object).
 	public void Add(JSONObject a_item)
 	{
@@ -80,9 +61,6 @@ public class JSONObject
 	}
 
 	public void AddField(string a_key, int a_value) { AddField(a_key, new JSONObject((long)a_value)); }
-	public void AddField(string a_key, long a_value) { AddField(a_key, new JSONObject(a_value)); }
-	public void AddField(string a_key, float a_value) { AddField(a_key, new JSONObject(a_value)); }
-	public void AddField(string a_key, bool a_value) { AddField(a_key, new JSONObject(a_value)); }
 	public void AddField(string a_key, string a_value) { AddField(a_key, a_value == null ? new JSONObject() : new JSONObject(a_value)); }
 
 	// Adds a named field (the value becomes an object).
@@ -93,25 +71,11 @@ public class JSONObject
 		keys.Add(a_key);
 	}
 
-	public void SetField(string a_key, JSONObject a_value)
-	{
-		int at = keys.IndexOf(a_key);
-		if (at < 0 || a_key == null)
-			AddField(a_key, a_value);
-		else
-			list[at] = a_value;
-	}
-
 	// The field's value, or null when there is no such field.
 	public JSONObject GetField(string a_key)
 	{
 		int at = a_key == null ? -1 : keys.IndexOf(a_key);
 		return at < 0 ? null : list[at];
-	}
-
-	public bool HasField(string a_key)
-	{
-		return GetField(a_key) != null;
 	}
 
 	public void RemoveField(string a_key)

@@ -39,22 +39,12 @@ public class UISpriteAnimation : MonoBehaviour
 		set { m_index = value; }
 	}
 
-	public bool isPlaying
-	{
-		get { return m_playing; }
-	}
-
 	public void Play()
 	{
 		m_playing = true;
 		if (m_index < 0 || m_index >= frames)
 			m_index = 0;
 		show_frame();
-	}
-
-	public void Pause()
-	{
-		m_playing = false;
 	}
 
 	// Back to the first frame, playing.

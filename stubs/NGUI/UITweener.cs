@@ -33,11 +33,6 @@ public abstract class UITweener : MonoBehaviour
 		Play(true);
 	}
 
-	public void PlayReverse()
-	{
-		Play(false);
-	}
-
 	// Puts the value back at the start of the current direction.
 	public void ResetToBeginning()
 	{

@@ -2,7 +2,6 @@
 using UnityEngine;
 
 public static class AndroidToast {
-	public const int LENGTH_SHORT = 0;
 	public const int LENGTH_LONG = 1;
 
 	public static void ShowToastNotification(string a_text, int a_duration) {

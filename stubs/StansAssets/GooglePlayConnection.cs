@@ -5,9 +5,7 @@ using SA.Common.Pattern;
 using UnityEngine;
 
 public enum GPConnectionState {
-	STATE_UNCONFIGURED,
 	STATE_DISCONNECTED,
-	STATE_CONNECTING,
 	STATE_CONNECTED
 }
 

@@ -8,33 +8,22 @@ namespace UnityEngine
 {
 	public enum RuntimePlatform
 	{
-		OSXEditor = 0,
 		OSXPlayer = 1,
-		WindowsPlayer = 2,
-		WindowsEditor = 7,
 		IPhonePlayer = 8,
 		Android = 11,
-		LinuxPlayer = 13,
-		LinuxEditor = 16,
-		WebGLPlayer = 17,
 		tvOS = 31
 	}
 
 	public enum SystemLanguage
 	{
-		Afrikaans = 0, Arabic = 1, Basque = 2, Belarusian = 3, Bulgarian = 4, Catalan = 5, Chinese = 6,
-		Czech = 7, Danish = 8, Dutch = 9, English = 10, Estonian = 11, Faroese = 12, Finnish = 13,
-		French = 14, German = 15, Greek = 16, Hebrew = 17, Icelandic = 19, Indonesian = 20, Italian = 21,
-		Japanese = 22, Korean = 23, Latvian = 24, Lithuanian = 25, Norwegian = 26, Polish = 27,
-		Portuguese = 28, Romanian = 29, Russian = 30, SerboCroatian = 31, Slovak = 32, Slovenian = 33,
-		Spanish = 34, Swedish = 35, Thai = 36, Turkish = 37, Ukrainian = 38, Vietnamese = 39,
-		ChineseSimplified = 40, ChineseTraditional = 41, Unknown = 42, Hungarian = 18
+		Chinese = 6, English = 10, Indonesian = 20,
+		Japanese = 22, Korean = 23, Vietnamese = 39,
+		ChineseSimplified = 40
 	}
 
 	public enum NetworkReachability
 	{
 		NotReachable = 0,
-		ReachableViaCarrierDataNetwork = 1,
 		ReachableViaLocalAreaNetwork = 2
 	}
 
@@ -46,7 +35,7 @@ namespace UnityEngine
 		public static int targetFrameRate { get; set; } = -1;
 
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
-		public static string identifier { get; set; } = "";
+		public static string identifier { get; } = "";
 
 		public static void Quit()
 		{
@@ -56,7 +45,6 @@ namespace UnityEngine
 
 		public static void OpenURL(string a_url) { Debug.Log("Application.OpenURL: " + a_url); }
 
-		public static void LoadLevel(string a_name) { SceneManagement.SceneManager.LoadScene(a_name); }
 		public static AsyncOperation LoadLevelAsync(string a_name) { return SceneManagement.SceneManager.LoadSceneAsync(a_name); }
 	}
 
@@ -143,32 +131,11 @@ namespace UnityEngine
 	public static class Screen
 	{
 		public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
-		public static int width { get; set; } = 1280;
-		public static int height { get; set; } = 720;
 	}
 
 	public enum KeyCode
 	{
-		None = 0,
-		Backspace = 8,
-		Tab = 9,
-		Return = 13,
-		Escape = 27,
-		Space = 32,
-		Alpha0 = 48, Alpha1 = 49, Alpha2 = 50, Alpha3 = 51, Alpha4 = 52,
-		Alpha5 = 53, Alpha6 = 54, Alpha7 = 55, Alpha8 = 56, Alpha9 = 57,
-		A = 97, B = 98, C = 99, D = 100, E = 101, F = 102, G = 103, H = 104, I = 105, J = 106, K = 107,
-		L = 108, M = 109, N = 110, O = 111, P = 112, Q = 113, R = 114, S = 115, T = 116, U = 117, V = 118,
-		W = 119, X = 120, Y = 121, Z = 122,
-		Delete = 127,
-		UpArrow = 273,
-		DownArrow = 274,
-		RightArrow = 275,
-		LeftArrow = 276,
-		Home = 278,
-		Menu = 319,
-		Mouse0 = 323,
-		Mouse1 = 324
+		Escape = 27
 	}
 
 	/// <summary>Keys come only from the host: a key pressed with press_key is down during the next frame.</summary>
@@ -176,13 +143,11 @@ namespace UnityEngine
 	{
 		static HashSet<KeyCode> s_pending = new HashSet<KeyCode>();
 		static HashSet<KeyCode> s_current = new HashSet<KeyCode>();
-		static HashSet<KeyCode> s_released = new HashSet<KeyCode>();
 
 		public static void press_key(KeyCode a_key) { s_pending.Add(a_key); }
 
 		internal static void begin_frame()
 		{
-			s_released = s_current;
 			s_current = s_pending;
 			s_pending = new HashSet<KeyCode>();
 		}
@@ -191,13 +156,9 @@ namespace UnityEngine
 		{
 			s_pending.Clear();
 			s_current.Clear();
-			s_released.Clear();
 		}
 
 		public static bool GetKey(KeyCode a_key) { return s_current.Contains(a_key); }
-		public static bool GetKeyDown(KeyCode a_key) { return s_current.Contains(a_key); }
-		public static bool GetKeyUp(KeyCode a_key) { return s_released.Contains(a_key) && !s_current.Contains(a_key); }
-		public static float GetAxis(string a_axis) { return 0f; }
 	}
 
 	/// <summary>The engine's console: everything goes to standard output.</summary>
@@ -229,17 +190,6 @@ namespace UnityEngine.SceneManagement
 {
 	public static class SceneManager
 	{
-		/// <summary>The scene loads at the end of the current frame.</summary>
-		public static void LoadScene(string a_name)
-		{
-			if (!Engine.s_scenes.ContainsKey(a_name))
-			{
-				Debug.LogError("Scene '" + a_name + "' couldn't be loaded because it has not been added to the build settings");
-				return;
-			}
-			Engine.s_scene_to_load = a_name;
-		}
-
 		public static AsyncOperation LoadSceneAsync(string a_name)
 		{
 			if (!Engine.s_scenes.ContainsKey(a_name))

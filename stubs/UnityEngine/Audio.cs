@@ -5,7 +5,6 @@ namespace UnityEngine
 	public class AudioClip : Object
 	{
 		public AudioClip() { }
-		public AudioClip(string a_name) { name = a_name; }
 	}
 
 	public class AudioSource : Behaviour
@@ -14,7 +13,6 @@ namespace UnityEngine
 		public float volume = 1f;
 		public float pitch = 1f;
 		public bool loop;
-		public bool mute;
 		bool m_playing;
 		bool m_paused;
 
@@ -35,9 +33,6 @@ namespace UnityEngine
 			m_paused = false;
 		}
 
-		public void Pause() { m_paused = true; }
-
-		public void PlayOneShot(AudioClip a_clip) { PlayOneShot(a_clip, 1f); }
 		public void PlayOneShot(AudioClip a_clip, float a_volumeScale) { }
 	}
 }

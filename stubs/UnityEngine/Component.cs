@@ -26,24 +26,9 @@ namespace UnityEngine
 		public string tag
 		{
 			get { return m_gameObject.tag; }
-			set { m_gameObject.tag = value; }
 		}
 
-		public bool CompareTag(string a_tag) { return m_gameObject.CompareTag(a_tag); }
-
-		public Component GetComponent(Type a_type) { return m_gameObject.GetComponent(a_type); }
 		public T GetComponent<T>() { return m_gameObject.GetComponent<T>(); }
-		public T[] GetComponents<T>() { return m_gameObject.GetComponents<T>(); }
-		public Component[] GetComponents(Type a_type) { return m_gameObject.GetComponents(a_type); }
-		public T GetComponentInChildren<T>() { return m_gameObject.GetComponentInChildren<T>(); }
-		public T GetComponentInChildren<T>(bool a_includeInactive) { return m_gameObject.GetComponentInChildren<T>(a_includeInactive); }
-		public T[] GetComponentsInChildren<T>() { return m_gameObject.GetComponentsInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>(bool a_includeInactive) { return m_gameObject.GetComponentsInChildren<T>(a_includeInactive); }
-
-		public void SendMessage(string a_method) { m_gameObject.SendMessage(a_method); }
-		public void SendMessage(string a_method, object a_value) { m_gameObject.SendMessage(a_method, a_value); }
-		public void SendMessage(string a_method, SendMessageOptions a_options) { m_gameObject.SendMessage(a_method, a_options); }
-		public void SendMessage(string a_method, object a_value, SendMessageOptions a_options) { m_gameObject.SendMessage(a_method, a_value, a_options); }
 	}
 
 	public class Behaviour : Component
@@ -70,9 +55,6 @@ namespace UnityEngine
 		public Coroutine StartCoroutine(string a_method) { return Engine.start_coroutine_by_name(this, a_method, null, false); }
 		public Coroutine StartCoroutine(string a_method, object a_value) { return Engine.start_coroutine_by_name(this, a_method, a_value, true); }
 
-		public void StopCoroutine(string a_method) { Engine.stop_coroutines(this, a_method, null, null); }
-		public void StopCoroutine(IEnumerator a_routine) { Engine.stop_coroutines(this, null, a_routine, null); }
-		public void StopCoroutine(Coroutine a_routine) { Engine.stop_coroutines(this, null, null, a_routine); }
 		public void StopAllCoroutines() { Engine.stop_all_coroutines(this); }
 
 		/// <summary>Calls the method after a_time seconds of game (scaled) time.</summary>
@@ -80,8 +62,6 @@ namespace UnityEngine
 		public void InvokeRepeating(string a_method, float a_time, float a_repeatRate) { Engine.add_invoke(this, a_method, a_time, a_repeatRate); }
 		public void CancelInvoke() { Engine.cancel_invoke(this, null); }
 		public void CancelInvoke(string a_method) { Engine.cancel_invoke(this, a_method); }
-		public bool IsInvoking() { return Engine.is_invoking(this, null); }
-		public bool IsInvoking(string a_method) { return Engine.is_invoking(this, a_method); }
 	}
 
 	/// <summary>What a running coroutine hands back; yielding it waits until the coroutine ends.</summary>
@@ -89,7 +69,6 @@ namespace UnityEngine
 	{
 		internal MonoBehaviour m_owner;
 		internal IEnumerator m_routine;
-		internal string m_method;
 		internal bool m_done;
 		internal int m_resume_frame;
 		internal double m_resume_time = double.NegativeInfinity;

@@ -46,10 +46,6 @@ namespace UnityEngine
 		/// with waking held back, then wakes every active component in creation order.</summary>
 		public static void LoadScene(string a_name) { Engine.load_scene(a_name); }
 
-		/// <summary>One frame: clocks, FixedUpdate steps with physics and triggers, Start/Update,
-		/// due coroutines and invokes, LateUpdate, then the objects destroyed in the frame go.</summary>
-		public static void Frame() { Engine.frame(); }
-
 		/// <summary>Frames until a_seconds of real (unscaled) time have passed.</summary>
 		public static void Run(float a_seconds)
 		{
@@ -72,8 +68,6 @@ namespace UnityEngine
 		internal static bool loading;
 		internal static readonly Dictionary<string, Action> s_scenes = new Dictionary<string, Action>();
 		internal static readonly Dictionary<string, GameObject> s_prefabs = new Dictionary<string, GameObject>();
-		internal static string s_active_scene = "";
-		internal static string s_scene_to_load;
 		internal static readonly List<AsyncOperation> s_async = new List<AsyncOperation>();
 		internal static readonly List<WWW> s_www = new List<WWW>();
 
@@ -121,8 +115,6 @@ namespace UnityEngine
 			s_prefabs.Clear();
 			s_async.Clear();
 			s_www.Clear();
-			s_active_scene = "";
-			s_scene_to_load = null;
 			loading = false;
 		}
 
@@ -437,7 +429,6 @@ namespace UnityEngine
 				if (!go.m_destroyed && ReferenceEquals(go.m_transform.m_parent, null) && !go.m_keep_on_load && !go.m_is_asset)
 					destroy_object(go);
 			sweep();
-			s_active_scene = a_name;
 			loading = true;
 			try
 			{
@@ -733,7 +724,6 @@ namespace UnityEngine
 			Coroutine co = new Coroutine();
 			co.m_owner = a_mb;
 			co.m_routine = a_routine;
-			co.m_method = a_method;
 			s_coroutines.Add(co);
 			step(co);
 			return co;
@@ -840,17 +830,6 @@ namespace UnityEngine
 			}
 		}
 
-		internal static void stop_coroutines(MonoBehaviour a_mb, string a_method, IEnumerator a_routine, Coroutine a_co)
-		{
-			foreach (Coroutine co in s_coroutines)
-			{
-				if (!ReferenceEquals(co.m_owner, a_mb))
-					continue;
-				if ((a_method != null && co.m_method == a_method) || (a_routine != null && ReferenceEquals(co.m_routine, a_routine)) || ReferenceEquals(co, a_co))
-					co.m_done = true;
-			}
-		}
-
 		internal static void stop_all_coroutines(MonoBehaviour a_mb)
 		{
 			foreach (Coroutine co in s_coroutines)
@@ -877,14 +856,6 @@ namespace UnityEngine
 			foreach (InvokeEntry e in s_invokes)
 				if (ReferenceEquals(e.owner, a_mb) && (a_method == null || e.method == a_method))
 					e.cancelled = true;
-		}
-
-		internal static bool is_invoking(MonoBehaviour a_mb, string a_method)
-		{
-			foreach (InvokeEntry e in s_invokes)
-				if (!e.cancelled && ReferenceEquals(e.owner, a_mb) && (a_method == null || e.method == a_method))
-					return true;
-			return false;
 		}
 
 		static void run_invokes()
@@ -1082,12 +1053,6 @@ namespace UnityEngine
 			run_invokes();
 			run_pass("LateUpdate");
 			destroy_pending();
-			if (s_scene_to_load != null)
-			{
-				string name = s_scene_to_load;
-				s_scene_to_load = null;
-				load_scene(name);
-			}
 			sweep();
 		}
 	}

@@ -16,8 +16,6 @@ namespace UnityEngine
 
 		public int layer;
 
-		public GameObject() : this("New Game Object") { }
-
 		public GameObject(string a_name)
 		{
 			name = a_name;
@@ -27,12 +25,6 @@ namespace UnityEngine
 			Engine.register_object(this);
 			Engine.register_component(m_transform);
 			m_transform.m_awoken = !Engine.loading;
-		}
-
-		public GameObject(string a_name, params Type[] a_components) : this(a_name)
-		{
-			foreach (Type t in a_components)
-				AddComponent(t);
 		}
 
 		public Transform transform { get { return m_transform; } }
@@ -89,53 +81,8 @@ namespace UnityEngine
 			return default(T);
 		}
 
-		public T[] GetComponents<T>()
-		{
-			List<T> list = new List<T>();
-			foreach (Component c in m_components)
-				if (!c.m_destroyed && c is T)
-					list.Add((T)(object)c);
-			return list.ToArray();
-		}
-
-		public Component[] GetComponents(Type a_type)
-		{
-			List<Component> list = new List<Component>();
-			foreach (Component c in m_components)
-				if (!c.m_destroyed && a_type.IsInstanceOfType(c))
-					list.Add(c);
-			return list.ToArray();
-		}
-
-		public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
-		public T GetComponentInChildren<T>(bool a_includeInactive)
-		{
-			T[] all = GetComponentsInChildren<T>(a_includeInactive);
-			return all.Length > 0 ? all[0] : default(T);
-		}
-
-		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
-		public T[] GetComponentsInChildren<T>(bool a_includeInactive)
-		{
-			List<T> list = new List<T>();
-			collect(this, a_includeInactive, list);
-			return list.ToArray();
-		}
-
-		static void collect<T>(GameObject a_go, bool a_includeInactive, List<T> a_list)
-		{
-			if (!a_includeInactive && !a_go.activeInHierarchy)
-				return;
-			foreach (Component c in a_go.m_components)
-				if (!c.m_destroyed && c is T)
-					a_list.Add((T)(object)c);
-			foreach (Transform child in a_go.m_transform.m_children)
-				collect(child.gameObject, a_includeInactive, a_list);
-		}
-
 		public void SendMessage(string a_method) { SendMessage(a_method, null, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string a_method, object a_value) { SendMessage(a_method, a_value, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string a_method, SendMessageOptions a_options) { SendMessage(a_method, null, a_options); }
 
 		/// <summary>Calls the method of that name (any visibility) on every script of this object.</summary>
 		public void SendMessage(string a_method, object a_value, SendMessageOptions a_options)
@@ -153,7 +100,6 @@ namespace UnityEngine
 
 	public enum SendMessageOptions
 	{
-		RequireReceiver = 0,
-		DontRequireReceiver = 1
+		RequireReceiver = 0
 	}
 }

@@ -1,5 +1,5 @@
 // Stand-in for the game engine (UnityEngine): the base Object (null test of destroyed objects,
-// Destroy, Instantiate, Find) and the plain asset types (ScriptableObject, TextAsset, Sprite, Texture2D).
+// Destroy, Instantiate, Find) and the plain asset types (TextAsset, Sprite, Texture2D).
 using System;
 using System.Collections.Generic;
 
@@ -52,13 +52,6 @@ namespace UnityEngine
 			Engine.destroy_later(a_obj, a_delay);
 		}
 
-		public static void DestroyImmediate(Object a_obj)
-		{
-			if (is_null(a_obj))
-				return;
-			Engine.destroy_now(a_obj);
-		}
-
 		public static void DontDestroyOnLoad(Object a_obj)
 		{
 			GameObject go = a_obj as GameObject;
@@ -69,13 +62,7 @@ namespace UnityEngine
 		}
 
 		public static Object Instantiate(Object a_original) { return Engine.instantiate(a_original, null, false, false, Vector3.zero, Quaternion.identity); }
-		public static Object Instantiate(Object a_original, Transform a_parent) { return Engine.instantiate(a_original, a_parent, false, false, Vector3.zero, Quaternion.identity); }
-		public static Object Instantiate(Object a_original, Transform a_parent, bool a_worldPositionStays) { return Engine.instantiate(a_original, a_parent, a_worldPositionStays, false, Vector3.zero, Quaternion.identity); }
-		public static Object Instantiate(Object a_original, Vector3 a_position, Quaternion a_rotation) { return Engine.instantiate(a_original, null, false, true, a_position, a_rotation); }
-		public static Object Instantiate(Object a_original, Vector3 a_position, Quaternion a_rotation, Transform a_parent) { return Engine.instantiate(a_original, a_parent, false, true, a_position, a_rotation); }
 		public static T Instantiate<T>(T a_original) where T : Object { return (T)Instantiate((Object)a_original); }
-		public static T Instantiate<T>(T a_original, Transform a_parent) where T : Object { return (T)Instantiate((Object)a_original, a_parent); }
-		public static T Instantiate<T>(T a_original, Vector3 a_position, Quaternion a_rotation) where T : Object { return (T)Instantiate((Object)a_original, a_position, a_rotation); }
 
 		/// <summary>Components on active objects (not prefabs), in creation order.</summary>
 		public static T[] FindObjectsOfType<T>() where T : Object
@@ -89,15 +76,10 @@ namespace UnityEngine
 		public static Object[] FindObjectsOfType(Type a_type) { return Engine.find_objects(a_type).ToArray(); }
 	}
 
-	public class ScriptableObject : Object
-	{
-	}
-
 	public class TextAsset : Object
 	{
 		string m_text;
 
-		public TextAsset() { m_text = ""; }
 		public TextAsset(string a_text) { m_text = a_text ?? ""; }
 
 		public string text { get { return m_text; } }
@@ -112,7 +94,6 @@ namespace UnityEngine
 
 	public class Texture2D : Texture
 	{
-		public Texture2D() { width = 64; height = 64; }
 		public Texture2D(int a_width, int a_height) { width = a_width; height = a_height; }
 	}
 
@@ -131,24 +112,16 @@ namespace UnityEngine
 		public Type m_Type2;
 
 		public RequireComponent(Type a_type) { m_Type0 = a_type; }
-		public RequireComponent(Type a_type, Type a_type2) { m_Type0 = a_type; m_Type1 = a_type2; }
-		public RequireComponent(Type a_type, Type a_type2, Type a_type3) { m_Type0 = a_type; m_Type1 = a_type2; m_Type2 = a_type3; }
 	}
 
 	[AttributeUsage(AttributeTargets.Class)]
 	public sealed class AddComponentMenu : Attribute
 	{
 		public AddComponentMenu(string a_menu) { }
-		public AddComponentMenu(string a_menu, int a_order) { }
 	}
 
 	[AttributeUsage(AttributeTargets.Field)]
 	public sealed class SerializeField : Attribute
-	{
-	}
-
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class HideInInspector : Attribute
 	{
 	}
 }

@@ -11,7 +11,6 @@ namespace UnityEngine
 		public bool enabled
 		{
 			get { return m_enabled; }
-			set { m_enabled = value; }
 		}
 	}
 
@@ -43,21 +42,6 @@ namespace UnityEngine
 	/// <summary>Moves its transform by what it is told; there is no ground to collide with.</summary>
 	public class CharacterController : Collider
 	{
-		bool m_grounded = true;
-
-		public bool isGrounded { get { return m_grounded; } }
-
-		public void Move(Vector3 a_motion)
-		{
-			transform.position = transform.position + a_motion;
-			m_grounded = true;
-		}
-
-		public bool SimpleMove(Vector3 a_speed)
-		{
-			Move(new Vector3(a_speed.x, 0f, a_speed.z) * Time.deltaTime);
-			return true;
-		}
 	}
 
 	public class Camera : Behaviour

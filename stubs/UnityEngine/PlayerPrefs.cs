@@ -86,7 +86,6 @@ namespace UnityEngine
 		}
 
 		public static void SetInt(string a_key, int a_value) { set(a_key, a_value); }
-		public static void SetFloat(string a_key, float a_value) { set(a_key, a_value); }
 		public static void SetString(string a_key, string a_value) { set(a_key, a_value ?? ""); }
 
 		// A key stored as another kind reads as the default, like the engine.
@@ -96,14 +95,6 @@ namespace UnityEngine
 			ensure();
 			object v;
 			return s_values.TryGetValue(a_key, out v) && v is int ? (int)v : a_default;
-		}
-
-		public static float GetFloat(string a_key) { return GetFloat(a_key, 0f); }
-		public static float GetFloat(string a_key, float a_default)
-		{
-			ensure();
-			object v;
-			return s_values.TryGetValue(a_key, out v) && v is float ? (float)v : a_default;
 		}
 
 		public static string GetString(string a_key) { return GetString(a_key, ""); }
@@ -125,13 +116,6 @@ namespace UnityEngine
 			ensure();
 			if (s_values.Remove(a_key))
 				Save();
-		}
-
-		public static void DeleteAll()
-		{
-			ensure();
-			s_values.Clear();
-			Save();
 		}
 	}
 }

@@ -1,4 +1,4 @@
-// Stand-in for the game engine (UnityEngine): Time, a virtual clock that EngineLoop.Frame drives
+// Stand-in for the game engine (UnityEngine): Time, a virtual clock that EngineLoop drives
 // (never the wall clock).
 namespace UnityEngine
 {
@@ -16,7 +16,6 @@ namespace UnityEngine
 		public static float deltaTime { get { return s_in_fixed ? fixedDeltaTime : s_delta; } }
 		public static float unscaledDeltaTime { get { return s_unscaled_delta; } }
 		public static float time { get { return (float)(s_in_fixed ? s_fixed_time : s_time); } }
-		public static float realtimeSinceStartup { get { return (float)s_realtime; } }
 		public static float fixedDeltaTime { get { return EngineLoop.frame_time; } }
 
 		public static float timeScale

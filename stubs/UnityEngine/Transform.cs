@@ -39,12 +39,6 @@ namespace UnityEngine
 			set { m_local_scale = value; }
 		}
 
-		public Vector3 localEulerAngles
-		{
-			get { return m_local_rotation.eulerAngles; }
-			set { m_local_rotation = Quaternion.Euler(value); }
-		}
-
 		public Vector3 position
 		{
 			get { return ReferenceEquals(m_parent, null) ? m_local_position : m_parent.TransformPoint(m_local_position); }
@@ -57,12 +51,6 @@ namespace UnityEngine
 			set { localRotation = ReferenceEquals(m_parent, null) ? value : Quaternion.Inverse(m_parent.rotation) * value; }
 		}
 
-		public Vector3 eulerAngles
-		{
-			get { return rotation.eulerAngles; }
-			set { rotation = Quaternion.Euler(value); }
-		}
-
 		/// <summary>World scale: the local scales multiplied up the hierarchy.</summary>
 		public Vector3 lossyScale
 		{
@@ -71,22 +59,11 @@ namespace UnityEngine
 
 		public Vector3 forward
 		{
-			get { return rotation * Vector3.forward; }
 			set
 			{
 				if (value.sqrMagnitude > 1e-10f)
 					rotation = Quaternion.LookRotation(value);
 			}
-		}
-
-		public Vector3 right
-		{
-			get { return rotation * Vector3.right; }
-		}
-
-		public Vector3 up
-		{
-			get { return rotation * Vector3.up; }
 		}
 
 		public Vector3 TransformPoint(Vector3 a_point)
@@ -117,18 +94,6 @@ namespace UnityEngine
 				position = position + TransformDirection(a_translation);
 		}
 		public void Translate(float a_x, float a_y, float a_z) { Translate(new Vector3(a_x, a_y, a_z), Space.Self); }
-		public void Translate(float a_x, float a_y, float a_z, Space a_relativeTo) { Translate(new Vector3(a_x, a_y, a_z), a_relativeTo); }
-
-		public void Rotate(Vector3 a_eulers) { Rotate(a_eulers, Space.Self); }
-		public void Rotate(Vector3 a_eulers, Space a_relativeTo)
-		{
-			Quaternion q = Quaternion.Euler(a_eulers);
-			if (a_relativeTo == Space.Self)
-				localRotation = m_local_rotation * q;
-			else
-				rotation = q * rotation;
-		}
-		public void Rotate(float a_x, float a_y, float a_z) { Rotate(new Vector3(a_x, a_y, a_z), Space.Self); }
 
 		public Transform parent
 		{
@@ -146,8 +111,6 @@ namespace UnityEngine
 				return t;
 			}
 		}
-
-		public void SetParent(Transform a_parent) { SetParent(a_parent, true); }
 
 		/// <summary>Re-parents; with a_worldPositionStays the world position, rotation and scale are kept.</summary>
 		public void SetParent(Transform a_parent, bool a_worldPositionStays)
@@ -214,7 +177,6 @@ namespace UnityEngine
 
 	public class UnityException : Exception
 	{
-		public UnityException() { }
 		public UnityException(string a_message) : base(a_message) { }
 	}
 }

@@ -11,6 +11,5 @@ namespace UnityEngine.UI
 {
 	public class Selectable : UnityEngine.EventSystems.UIBehaviour
 	{
-		public bool interactable = true;
 	}
 }

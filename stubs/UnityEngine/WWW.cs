@@ -130,7 +130,6 @@ namespace UnityEngine
 		}
 
 		public bool isDone { get { lock (m_lock) return m_done; } }
-		public float progress { get { return isDone ? 1f : 0f; } }
 		public string error { get { lock (m_lock) return m_error; } }
 		public byte[] bytes { get { lock (m_lock) return m_bytes ?? new byte[0]; } }
 		public string text { get { return Encoding.UTF8.GetString(bytes).TrimStart('\uFEFF'); } }

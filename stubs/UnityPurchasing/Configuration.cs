@@ -2,14 +2,13 @@
 // configuration builder with its products, the store names and the per-store settings (kept, unused).
 using System.Collections;
 using System.Collections.Generic;
-using UnityEngine;
 
 namespace UnityEngine.Purchasing {
-	public enum ProductType { Consumable, NonConsumable, Subscription }
-	public enum AndroidStore { GooglePlay, AmazonAppStore, CloudMoolah, SamsungApps, NotSpecified }
-	public enum FakeStoreUIMode { Default, StandardUser, DeveloperUser }
-	public enum CloudMoolahMode { Production, AlwaysSucceed, AlwaysFailed }
-	public enum SamsungAppsMode { Production, AlwaysSucceed, AlwaysFail }
+	public enum ProductType { Consumable }
+	public enum AndroidStore { GooglePlay, CloudMoolah, SamsungApps }
+	public enum FakeStoreUIMode { StandardUser }
+	public enum CloudMoolahMode { AlwaysSucceed }
+	public enum SamsungAppsMode { AlwaysSucceed }
 
 	public static class GooglePlay { public const string Name = "GooglePlay"; }
 	public static class MacAppStore { public const string Name = "MacAppStore"; }

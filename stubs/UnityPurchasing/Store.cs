@@ -3,11 +3,10 @@
 // approve_next_purchase, and then ProcessPurchase runs with a made-up receipt. No money, no keys.
 using System;
 using System.Collections.Generic;
-using UnityEngine;
 
 namespace UnityEngine.Purchasing {
-	public enum PurchaseProcessingResult { Complete, Pending }
-	public enum PurchaseFailureReason { PurchasingUnavailable, ExistingPurchasePending, ProductUnavailable, SignatureInvalid, UserCancelled, PaymentDeclined, DuplicateTransaction, Unknown }
+	public enum PurchaseProcessingResult { Complete }
+	public enum PurchaseFailureReason { PaymentDeclined }
 	public enum InitializationFailureReason { PurchasingUnavailable, NoProductsAvailable, AppNotKnown }
 
 	public class Product {
@@ -15,10 +14,6 @@ namespace UnityEngine.Purchasing {
 		public bool availableToPurchase = true;
 		public string receipt;
 		public string transactionID;
-
-		public bool hasReceipt {
-			get { return !string.IsNullOrEmpty(receipt); }
-		}
 	}
 
 	public class ProductCollection {
@@ -35,7 +30,6 @@ namespace UnityEngine.Purchasing {
 
 	public interface IStoreListener {
 		void OnInitialized(IStoreController controller, IExtensionProvider extensions);
-		void OnInitializeFailed(InitializationFailureReason error);
 		PurchaseProcessingResult ProcessPurchase(PurchaseEventArgs e);
 		void OnPurchaseFailed(Product item, PurchaseFailureReason r);
 	}
