@@ -66,22 +66,23 @@ public class G_POPUP : MonoBehaviour {
 		if(a_kind == 0)
 			m_label_notice_quit.text = G_LANGUAGE.instance.m_string_quit;
 
-		for(int i=0; i<obj_notice.Length; i++){
-			if(obj_notice[i])
-				obj_notice[i].SetActive(i == a_kind);
-		}
-		obj_pop[1].SetActive(true);
+		pop_open_kind(1, obj_notice, a_kind);
 	}
 
 	public void pop_alert_open(int a_kind){
 		if(a_kind == 1)
 			m_label_alert.text = G_LANGUAGE.instance.m_string_get_char;
 
-		for(int i=0; i<obj_alert.Length; i++){
-			if(obj_alert[i])
-				obj_alert[i].SetActive(i == a_kind);
+		pop_open_kind(2, obj_alert, a_kind);
+	}
+
+	// Opens popup a_index showing only the child of kind a_kind (empty kinds are skipped).
+	void pop_open_kind(int a_index, GameObject[] a_kinds, int a_kind){
+		for(int i=0; i<a_kinds.Length; i++){
+			if(a_kinds[i])
+				a_kinds[i].SetActive(i == a_kind);
 		}
-		obj_pop[2].SetActive(true);
+		obj_pop[a_index].SetActive(true);
 	}
 
 	public void pop_review_open(){

@@ -1,6 +1,7 @@
 // Stand-in for the Android plug-in (Stan's Assets): Google Play sign-in. There is no Google account
 // on this machine, so connect() reports a failed connection.
 using System;
+using SA.Common.Models;
 using SA.Common.Pattern;
 using UnityEngine;
 
@@ -9,13 +10,12 @@ public enum GPConnectionState {
 	STATE_CONNECTED
 }
 
-public class GooglePlayConnectionResult {
-	public bool IsSuccess;
-	public string Message;
+public class GooglePlayConnectionResult : Result {
+	public GooglePlayConnectionResult(bool a_success, string a_message) : base(a_success, a_message) {
+	}
 
-	public GooglePlayConnectionResult(bool a_success, string a_message) {
-		IsSuccess = a_success;
-		Message = a_message;
+	public bool IsSuccess {
+		get { return IsSucceeded; }
 	}
 }
 
