@@ -1,5 +1,5 @@
 // The start (host/): loads the scenes as the engine would and runs the typed commands (one a line):
-// tap, set, axis, key, wait, show, pause, resume, quit; "#" comments and blank lines do nothing.
+// tap, set, axis, key, wait, show, network, pause, resume, quit; "#" comments and blank lines do nothing.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -51,6 +51,10 @@ namespace Host
 						return "";
 					case "show":
 						return show();
+					case "network": // the device's network switch
+						Application.internetReachability = w[1] == "on" ? NetworkReachability.ReachableViaLocalAreaNetwork
+							: w[1] == "off" ? NetworkReachability.NotReachable : throw new Exception("network on|off");
+						return "";
 					case "pause":
 						EngineLoop.Pause(true);
 						return "";

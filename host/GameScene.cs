@@ -359,6 +359,9 @@ namespace Host
 				// Shots fly in the field's unturned pixels; hidden until fired.
 				GameObject fire = sprite("fire_" + i, bg, 0, 0, false).gameObject;
 				box(fire, "CHAR_FIRE", 100, 60);
+				// Each shot sets its box 60 high; missiles fly up to 70 * 0.0035 above the shooter,
+				// so the shot stands twice as tall to meet an enemy's box.
+				fire.transform.localScale = new Vector3(1, 2, 1);
 				m.m_obj_fire = add<M_CHARACTER_FIRE>(fire);
 				game.m_obj_chars[i] = c;
 				game.m_char_icon[i] = gauge("char_icon_" + i, hud, -500 + i * 150, -60);

@@ -116,6 +116,7 @@ public class G_CLIENT : MonoBehaviour
 		int temp_int = (int)temp_json [0].GetField ("result").i;
 
 		G_CLIENT_DATA.instance.g_json_equip_get_list = temp_json [1];
+		instance.send_cs_login ();
 
 		if (temp_int == 0)
 		{

@@ -1326,17 +1326,17 @@ public class G_DB : MonoBehaviour {
 
         List<DB_user_set> l_user_set_level = dbManager.Query<DB_user_set>("SELECT user_key FROM user_set");
         
-        G_CLIENT_DATA.instance.g_b_sausage_max = true;
+        G_CLIENT_DATA.instance.g_b_key_max = true;
         //현재 열쇠는 무조건 10개로 고정//////////////////////////////////////
         if ((l_user_set_level[0].user_key) < 10)
         {
-            G_CLIENT_DATA.instance.g_b_sausage_max = false;
+            G_CLIENT_DATA.instance.g_b_key_max = false;
             List<DB_user_set> l_user_set = dbManager.Query<DB_user_set>("UPDATE user_set SET  user_key = user_key +" + a_count + "");
         }
         //열쇠 차감은 항상 처리
         else if(a_count < 0)
         {
-            G_CLIENT_DATA.instance.g_b_sausage_max = false;
+            G_CLIENT_DATA.instance.g_b_key_max = false;
             List<DB_user_set> l_user_set = dbManager.Query<DB_user_set>("UPDATE user_set SET  user_key = user_key +" + a_count + "");
         }
         /////////////////////////////////////////////////////////////////////
@@ -1778,7 +1778,7 @@ public class G_DB : MonoBehaviour {
 				string l_s_ency = System.Convert.ToBase64String(utf8_bytes);
 				
 				List<DB_user_get_character> l_char_new = dbManager.Query<DB_user_get_character>("INSERT INTO user_get_character (char_no,char_name,char_level,char_power,char_def,char_hp,char_join,char_card_get)  VALUES(" + System.Convert.ToInt32(a_char[i].NUM) 
-				                                                                                                 + ",\"" + l_s_ency + "\"," + 1 + "," + character_get_json.GetField("character_power").i + "," + character_get_json.GetField("character_def").i + "," + character_get_json.GetField("character_hp").i + ",0,0)");
+				                                                                                                 + ",\"" + l_s_ency + "\"," + System.Convert.ToInt32(a_char[i].LV) + "," + character_get_json.GetField("character_power").i + "," + character_get_json.GetField("character_def").i + "," + character_get_json.GetField("character_hp").i + ",0," + System.Convert.ToInt32(a_char[i].EXP) + ")");
 
 
 			}

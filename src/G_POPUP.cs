@@ -100,14 +100,19 @@ public class G_POPUP : MonoBehaviour {
 		obj_pop[4].SetActive(true);
 	}
 
-	// The versus result, which also goes to the server (1 won, 0 lost).
+	// The versus result, which also goes to the server (1 won, 0 lost) once a battle: a result
+	// already shown is neither reported again nor turned into the other.
 	public void on_pop_vs_win(){
+		if(obj_pop[5].activeSelf || obj_pop[6].activeSelf)
+			return;
 		m_label_vs_win.text = "WIN  " + G_CLIENT_DATA.instance.g_vs_user_nick;
 		obj_pop[5].SetActive(true);
 		G_HTTP.instance.vs_winlose(1);
 	}
 
 	public void on_pop_vs_lose(){
+		if(obj_pop[5].activeSelf || obj_pop[6].activeSelf)
+			return;
 		m_label_vs_lose.text = "LOSE  " + G_CLIENT_DATA.instance.g_vs_user_nick;
 		obj_pop[6].SetActive(true);
 		G_HTTP.instance.vs_winlose(0);

@@ -200,7 +200,7 @@ public class LogIn : MonoBehaviour {
 	void Local () {
 		AndroidNotificationBuilder nBuilder = new AndroidNotificationBuilder(IdFactory.NextId,"Local Notification Title","This is local notification", 10);
 		nBuilder.SetBigPicture(bigPicture);
-		Singleton<AndroidNotificationManager>.Instance.ScheduleLocalNotification(nBuilder);
+		LastNotificationId = Singleton<AndroidNotificationManager>.Instance.ScheduleLocalNotification(nBuilder);
 	}
 	
 	

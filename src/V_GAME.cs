@@ -97,6 +97,7 @@ public class V_GAME : MonoBehaviour {
 
 		init_char();
 		init_enemy();
+		G_TIMER.instance.on_buff_check();
 
 		StartCoroutine("play_stage_title");
 	}

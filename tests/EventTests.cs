@@ -20,7 +20,7 @@ public class EventTests
 	static void move_back(string a_key, int a_seconds)
 	{
 		Harness.run("pause");
-		PlayerPrefs.SetString(a_key, DateTime.Now.AddSeconds(-a_seconds).ToBinary().ToString());
+		PlayerPrefs.SetString(a_key, UnbiasedTime.Instance.Now().AddSeconds(-a_seconds).ToBinary().ToString());
 		Harness.run("resume");
 	}
 
@@ -149,6 +149,9 @@ public class EventTests
 		Assert.Equal(G_LANGUAGE.instance.m_string_ad_view_def, G_POPUP.instance.m_label_notice_ok.text);
 		Assert.True(timer.m_b_buff_def);
 		Assert.True(timer.m_obj_defBuff_rotate.activeSelf);
+		// switched on in the lobby, it works in the stage
+		Harness.run("tap G_POPUP pop_close", "tap G_CLIENT send_cs_game_init 1-1", "wait 4");
+		Assert.Equal(1.5f, V_GAME.instance.m_obj_chars[0].GetComponent<M_CHARACTER>().m_f_defBuff);
 		Harness.run("tap G_TIMER on_buff 0", "wait 1");
 		Assert.False(timer.m_b_buff_def);
 		Assert.False(timer.m_obj_defBuff_rotate.activeSelf);
@@ -185,8 +188,8 @@ public class EventTests
 		Harness.login();
 		Harness.run("tap G_TIMER on_buff 0", "wait 1");
 		Harness.run("pause");
-		PlayerPrefs.SetString("buff_ad_def_TIme", DateTime.Now.AddSeconds(-1).ToBinary().ToString());
-		PlayerPrefs.SetString("buff_iap_def_TIme", DateTime.Now.AddSeconds(60).ToBinary().ToString());
+		PlayerPrefs.SetString("buff_ad_def_TIme", UnbiasedTime.Instance.Now().AddSeconds(-1).ToBinary().ToString());
+		PlayerPrefs.SetString("buff_iap_def_TIme", UnbiasedTime.Instance.Now().AddSeconds(60).ToBinary().ToString());
 		Harness.run("resume", "wait 1.5");
 		Assert.Equal(1, G_CLIENT_DATA.instance.getset_buff_def);
 		move_back("buff_iap_def_TIme", 1);
@@ -203,10 +206,9 @@ public class EventTests
 		Harness.login();
 		G_DB.instance.dbManager.Query<DB_user_set>("UPDATE user_set SET user_sausage = 20");
 		Harness.run("tap G_CLIENT send_cs_login");
-		move_back("saussageTIme", 1);
 		move_back("keyTIme", 1);
 		move_back("eventTIme", 1);
-		Harness.run("wait 1.5");
+		Harness.run("wait 185"); // the clock follows the game's time
 		string screen = Harness.show();
 		Assert.Contains("sausage_0: \"21\"", screen);
 		Assert.Matches("sausage_timer: \"\\[ffff00\\]Time\\[-\\] 2:5\\d\"", screen);
@@ -238,7 +240,7 @@ public class EventTests
 		G_DB.instance.dbManager.Query<DB_user_set>("UPDATE user_set SET user_sausage = 15");
 		Harness.run("quit");
 		DateTime kept = DateTime.FromBinary(Convert.ToInt64(PlayerPrefs.GetString("saussageTIme")));
-		Assert.InRange((kept - DateTime.Now).TotalSeconds, 170, 181);
+		Assert.InRange((kept - UnbiasedTime.Instance.Now()).TotalSeconds, 170, 181);
 		// 30 minutes gone: one due at the end time and ten more after it
 		PlayerPrefs.SetString("saussageTIme", DateTime.Now.AddSeconds(-1801).ToBinary().ToString());
 		string url = G_CLIENT_DATA.instance.g_url;
@@ -328,6 +330,12 @@ public class EventTests
 		battle.on_char_change_after_death(2, 1);
 		Assert.True(G_POPUP.instance.obj_pop[5].activeSelf);
 		Assert.False(G_POPUP.instance.obj_pop[6].activeSelf);
+		// deaths counted after it (a close battle) keep the win, reported once
+		battle.on_char_change_after_death(2, 0);
+		battle.on_char_change_after_death(0, 1);
+		Harness.run("wait 1");
+		Assert.False(G_POPUP.instance.obj_pop[6].activeSelf);
+		Assert.Equal(1, PlayerPrefs.GetInt("mission_battle"));
 		// a new battle counts from 0 again; my third death loses
 		G_POPUP.instance.pop_close();
 		Harness.run("tap G_SCENE Scene_change 3");

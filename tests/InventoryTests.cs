@@ -89,6 +89,7 @@ public class InventoryTests
 			"tap G_CLIENT send_cs_equip_update G_CLIENT_DATA.getset_id 3", "show");
 		Assert.Contains("pop_7/TEXT: \"SUCCESS\"", screen);
 		Assert.Contains("equip_2: \"Zero Sausage Lv0 +1\"", screen);
+		Assert.Contains("gold_0: \"0\"", screen); // the lobby reloads the gold it took
 		Assert.Equal(0, user().user_gold);
 
 		screen = Harness.run("tap G_CLIENT send_cs_equip_install G_CLIENT_DATA.getset_id 0 1 1",
@@ -161,13 +162,13 @@ public class InventoryTests
 		Harness.login(a_candy: 70);
 		server("nick.php", "NICK", b64("Zed"));
 		server("Chapter.php", "NUM", "4", "LV", "6", "EXP", "1");
-		server("Chapter.php", "NUM", "9", "LV", "3", "EXP", "0");
+		server("Chapter.php", "NUM", "9", "LV", "3", "EXP", "2");
 		string screen = Harness.run("tap G_HTTP myInfo", "wait 2", "show");
 		Assert.Contains("\"Zed\"", screen);
 		Assert.Contains("candy_0: \"70\"", screen);
 		Assert.Contains("\"Bobo Lv6 [2]\"", screen);
 		Assert.Equal(1, character(4).char_card_get);
-		Assert.Equal(1, character(9).char_level); // missing here: added at level 1, unplaced
+		Assert.Equal((3, 2), (character(9).char_level, character(9).char_card_get)); // missing here: added as the server has it, unplaced
 		Assert.Equal(0, character(9).char_join);
 
 		Harness.run("tap G_DB update_end_reward3 0 0", "wait 2");
@@ -271,12 +272,13 @@ public class InventoryTests
 	public void keys_are_added_only_below_ten_and_taken_always()
 	{
 		Harness.login();
-		int[,] table = { { 9, 5, 14 }, { 10, 1, 10 }, { 10, -1, 9 } }; // keys, add -> keys
+		int[,] table = { { 9, 5, 14, 0 }, { 10, 1, 10, 1 }, { 10, -1, 9, 0 } }; // keys, add -> keys, at max
 		for (int i = 0; i < table.GetLength(0); i++)
 		{
 			sql("UPDATE user_set SET user_key = " + table[i, 0]);
 			G_DB.instance.update_key(table[i, 1]);
 			Assert.Equal(table[i, 2], user().user_key);
+			Assert.Equal(table[i, 3] == 1, G_CLIENT_DATA.instance.g_b_key_max);
 		}
 	}
 

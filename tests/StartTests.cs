@@ -153,6 +153,11 @@ public class StartTests
 		Assert.Equal("[FFF800FF]$[-]  0.99", l.m_label_wonCoast[0].text);
 		Assert.Equal("[FFF800FF]$[-] 89.99", l.m_label_wonCoast[5].text);
 		Assert.False(l.m_obj_kakao.activeSelf);
+
+		// a language the game lacks reads English
+		Harness.start(SystemLanguage.German);
+		Assert.Equal(column(1, 1), G_LANGUAGE.instance.m_label_menu_char.text);
+		Assert.Equal("[FFF800FF]$[-]  0.99", G_LANGUAGE.instance.m_label_wonCoast[0].text);
 	}
 
 	[Fact]
@@ -215,16 +220,13 @@ public class StartTests
 	{
 		Harness.start();
 		string no_internet = G_LANGUAGE.instance.m_string_no_internet;
-		Application.internetReachability = NetworkReachability.NotReachable;
-		string screen = Harness.run("tap LogIn ConncetButtonPress", "wait 2", "show");
+		string screen = Harness.run("network off", "tap LogIn ConncetButtonPress", "wait 2", "show");
 		Assert.Contains("Popups/pop_0/TEXT: \"" + no_internet + "\"", screen);
 		Assert.Contains("0_Intro/login_button", screen);
 		Assert.DoesNotContain("1_Lobby", screen);
 
-		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-		Harness.run("tap G_POPUP pop_close", "tap LogIn ConncetButtonPress", "wait 2");
-		Application.internetReachability = NetworkReachability.NotReachable;
-		screen = Harness.run("tap G_SCENE Scene_change 3", "wait 0.1", "show");
+		Harness.run("network on", "tap G_POPUP pop_close", "tap LogIn ConncetButtonPress", "wait 2");
+		screen = Harness.run("network off", "tap G_SCENE Scene_change 3", "wait 0.1", "show");
 		Assert.Contains("Popups/pop_0/TEXT: \"" + no_internet + "\"", screen);
 		Assert.Contains("1_Lobby/top", screen);
 		Assert.DoesNotContain("3_Battle", screen);
@@ -261,10 +263,12 @@ public class StartTests
 				Harness.run("tap LogIn " + t, "wait 0.1");
 		});
 		foreach (string s in new[] { "[Toast] Hello Toast (long)", "[Notification] scheduled", "This is local notification",
-			"[Popup] Loaded: App was laucnhed with notification id: -1", "[Notification] cancelled 0", "[Notification] cancelled all",
+			"[Popup] Loaded: App was laucnhed with notification id: -1", "[Notification] cancelled all",
 			"[GCM] register device", "[Popup] Message Loaded: Last GCM Message: ", "[GooglePlay] unlock achievement ACHIEVEMENT_ID_01",
 			"[GooglePlay] unlock achievement ACHIEVEMENT_ID_15" })
 			Assert.Contains(s, output);
+		string id = System.Text.RegularExpressions.Regex.Match(output, @"scheduled (\d+) in").Groups[1].Value;
+		Assert.Contains("[Notification] cancelled " + id + "\n", output); // the one scheduled
 	}
 
 	[Fact]

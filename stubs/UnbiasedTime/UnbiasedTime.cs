@@ -1,5 +1,5 @@
 // Replacement for the UnbiasedTime plug-in (a clock that ignores device clock changes): here it is
-// the system clock.
+// the system clock at the host's start plus the engine's unscaled time since, so it follows `wait`.
 using System;
 
 public class UnbiasedTime
@@ -13,6 +13,6 @@ public class UnbiasedTime
 
 	public DateTime Now()
 	{
-		return DateTime.Now;
+		return UnityEngine.Time.s_started.AddSeconds(UnityEngine.Time.s_realtime);
 	}
 }

@@ -1,5 +1,5 @@
 // Stand-in for the game engine (UnityEngine): Time, a virtual clock that EngineLoop drives
-// (never the wall clock).
+// (never the wall clock, which is only read once, at the host's start).
 namespace UnityEngine
 {
 	public static class Time
@@ -7,6 +7,7 @@ namespace UnityEngine
 		internal static double s_time;            // scaled game time
 		internal static double s_fixed_time;      // scaled time of the last fixed step
 		internal static double s_realtime;        // unscaled time
+		internal static System.DateTime s_started; // the wall clock at the host's start
 		internal static float s_delta;
 		internal static float s_unscaled_delta;
 		internal static bool s_in_fixed;
@@ -29,6 +30,7 @@ namespace UnityEngine
 			s_time = 0;
 			s_fixed_time = 0;
 			s_realtime = 0;
+			s_started = System.DateTime.Now;
 			s_delta = 0;
 			s_unscaled_delta = 0;
 			s_in_fixed = false;
