@@ -33,7 +33,9 @@ if [ -z "$port" ]; then
 fi
 url="http://127.0.0.1:$port/"
 
-dotnet stubs/GameServer/bin/Release/net10.0/GameServer.dll --url "$url" "${server_options[@]}" >&2 &
+# One data folder is one device with its account on the server: the server keeps it in server.json there.
+mkdir -p "$data"
+dotnet stubs/GameServer/bin/Release/net10.0/GameServer.dll --url "$url" --save "$data/server.json" "${server_options[@]}" >&2 &
 server=$!
 trap 'kill $server 2>/dev/null; wait $server 2>/dev/null || true' EXIT
 

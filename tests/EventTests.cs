@@ -264,6 +264,7 @@ public class EventTests
 		Harness.run("tap G_HTTP buy_Item 124 0", "wait 1");
 		Assert.Equal(-1, PlayerPrefs.GetInt("mission_unit_get"));
 		Assert.Equal(G_LANGUAGE.instance.m_string_mission_reward_ok, G_POPUP.instance.m_label_notice_ok.text);
+		Assert.Contains("candy_0: \"20\"", Harness.show()); // the server stand-in's amount
 		Assert.False(G_INIT.instance.m_obj_mission_mark.activeSelf);
 		// a claimed mission counts no more
 		G_DB.instance.update_end_reward3(1, 0);

@@ -15,8 +15,11 @@ public static class Harness
 
 	public static string data_path;
 
-	public static void start(SystemLanguage a_lang = SystemLanguage.English, int a_notice = 0, int a_candy = 0)
+	// a_save: the server keeps its accounts in server.json in the data folder, as start.sh starts it.
+	public static void start(SystemLanguage a_lang = SystemLanguage.English, int a_notice = 0, int a_candy = 0, bool a_save = false)
 	{
+		data_path = Path.Combine(Path.GetTempPath(), "gametest_" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(data_path);
 		if (s_port == 0)
 		{
 			TcpListener l = new TcpListener(IPAddress.Loopback, 0);
@@ -25,9 +28,7 @@ public static class Harness
 			l.Stop();
 		}
 		string url = "http://127.0.0.1:" + s_port + "/";
-		GameServer.Server.Start(url, "1", a_notice, a_candy);
-		data_path = Path.Combine(Path.GetTempPath(), "gametest_" + Guid.NewGuid().ToString("N"));
-		Directory.CreateDirectory(data_path);
+		GameServer.Server.Start(url, "1", a_notice, a_candy, a_save ? Path.Combine(data_path, "server.json") : null);
 		CnControls.CnInputManager.set_axis("Horizontal", 0f);
 		CnControls.CnInputManager.set_axis("Vertical", 0f);
 		Host.GameHost.start(url, data_path, a_lang);

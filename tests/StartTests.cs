@@ -75,7 +75,8 @@ public class StartTests
 	[Fact]
 	public void login_makes_a_new_account_and_a_second_start_logs_the_same_id_in()
 	{
-		Harness.login();
+		Harness.start(a_save: true);
+		Harness.run("tap LogIn ConncetButtonPress", "wait 2");
 		string id = PlayerPrefs.GetString("id");
 		Assert.EndsWith("English", id);
 		string screen = Harness.show();
@@ -91,10 +92,16 @@ public class StartTests
 		Assert.Equal(0, G_CLIENT_DATA.instance.getset_mission_adventure);
 		Assert.Contains("\"ErrorCode\":\"-1\"", post("check_id.php", "ID", b64(id)));
 
+		// a second start, the server's too: the same id is known and the saved game kept
+		Harness.run("tap G_HTTP check_nick Hero", "wait 1", "tap G_DB update_sausage G_CLIENT_DATA.getset_id 10 1");
+		GameServer.Server.Start(G_CLIENT_DATA.instance.g_url, "1", 0, 0, Path.Combine(Harness.data_path, "server.json"));
 		restart(SystemLanguage.English);
 		Harness.run("wait 2", "tap LogIn ConncetButtonPress", "wait 2");
 		Assert.Equal(id, G_CLIENT_DATA.instance.getset_id);
-		Assert.Contains("1_Lobby/top/sausage_0: \"31\"", Harness.show());
+		Assert.Contains("\"ErrorCode\":\"0\"", post("check_id.php", "ID", b64(id)));
+		screen = Harness.show();
+		Assert.Contains("1_Lobby/top/sausage_0: \"41\"", screen);
+		Assert.Contains("1_Lobby/top/nick_0: \"Hero\"", screen);
 	}
 
 	[Fact]

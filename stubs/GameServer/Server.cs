@@ -1,5 +1,6 @@
 // Stand-in for the game's server: the PHP endpoints that G_HTTP posts its forms to, answered on a
-// loopback URL from what the client sent, with every account kept in memory.
+// loopback URL from what the client sent, with every account kept in memory and, when started with
+// a file, in that file too (read at start, written after each request).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -32,12 +33,17 @@ namespace GameServer
         static HttpListener s_listener;
         static string s_version = "1";
         static int s_notice, s_candy;
+        static string s_save;
+        static readonly JsonSerializerOptions s_file_json = new JsonSerializerOptions { IncludeFields = true };
 
         // Candy the client's own code names per item (G_IAP product names, G_HTTP.buy_Item and calc_candy).
         static readonly Dictionary<int, int> s_candy_move = new Dictionary<int, int>
         {
             { 101, 300 }, { 102, 1100 }, { 103, 3750 }, { 104, 7150 }, { 105, 14000 },
             { 141, 100 }, { 142, 200 }, { 143, 300 },
+            // The stand-in's own amounts: the client names none for a claimed mission or an ad's reward.
+            { 121, 20 }, { 122, 20 }, { 123, 20 }, { 124, 20 },
+            { 161, 10 }, { 162, 20 }, { 163, 30 }, { 164, 40 }, { 165, 50 },
             { 201, -50 }, { 202, -150 }, { 203, -200 }, { 204, -300 }, { 205, -400 },
             { 211, -125 }, { 212, -250 }, { 213, -750 }, { 214, -1250 }, { 215, -1750 }, { 216, -2500 },
             { 221, -125 }, { 222, -300 }, { 223, -450 }, { 224, -800 },
@@ -46,13 +52,17 @@ namespace GameServer
 
         /// <summary>Starts answering on a_url (e.g. "http://127.0.0.1:5000/") with no accounts.
         /// a_version is check_id's Ver (the client compares it as an integer), a_notice notice's
-        /// ErrorCode (0, 1 or 2), a_candy the candy each new account starts with.</summary>
-        public static void Start(string a_url, string a_version = "1", int a_notice = 0, int a_candy = 0)
+        /// ErrorCode (0, 1 or 2), a_candy the candy each new account starts with, a_save the file
+        /// the accounts are kept in (none: memory only).</summary>
+        public static void Start(string a_url, string a_version = "1", int a_notice = 0, int a_candy = 0, string a_save = null)
         {
             Stop();
             lock (s_lock)
             {
                 s_accounts.Clear();
+                s_save = a_save;
+                if (a_save != null && File.Exists(a_save))
+                    s_accounts.AddRange(JsonSerializer.Deserialize<List<Account>>(File.ReadAllText(a_save), s_file_json));
                 s_version = a_version;
                 s_notice = a_notice;
                 s_candy = a_candy;
@@ -91,7 +101,11 @@ namespace GameServer
                 name = name.Substring(name.LastIndexOf('/') + 1);
                 var form = ReadForm(a_ctx.Request);
                 object reply;
-                lock (s_lock) reply = Answer(name, form);
+                lock (s_lock)
+                {
+                    reply = Answer(name, form);
+                    if (s_save != null) File.WriteAllText(s_save, JsonSerializer.Serialize(s_accounts, s_file_json));
+                }
                 byte[] body = reply == null ? new byte[0] : Encoding.UTF8.GetBytes(JsonSerializer.Serialize(reply, reply.GetType(), s_json));
                 a_ctx.Response.StatusCode = reply == null ? 404 : 200;
                 a_ctx.Response.ContentType = "application/json; charset=utf-8";
