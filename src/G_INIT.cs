@@ -190,19 +190,17 @@ public class G_INIT : MonoBehaviour {
 
 	// The catalog's name: the owned row's equip_name is a placeholder that G_DB writes.
 	public string equip_name(int a_equip_no){
-		JSONObject equips = G_CLIENT_DATA.instance.g_json_equip_set_list;
-		for(int i=0; i<equips.Count; i++){
-			if((int)equips[i].GetField("equip_no").i == a_equip_no)
-				return equips[i].GetField("equip_name").str;
-		}
-		return string.Empty;
+		return catalog_name(G_CLIENT_DATA.instance.g_json_equip_set_list, "equip_no", "equip_name", a_equip_no);
 	}
 
 	public string char_name(int a_char_no){
-		JSONObject chars = G_CLIENT_DATA.instance.g_json_char_set_list;
-		for(int i=0; i<chars.Count; i++){
-			if((int)chars[i].GetField("character_no").i == a_char_no)
-				return chars[i].GetField("character_name").str;
+		return catalog_name(G_CLIENT_DATA.instance.g_json_char_set_list, "character_no", "character_name", a_char_no);
+	}
+
+	string catalog_name(JSONObject a_list, string a_no_field, string a_name_field, int a_no){
+		for(int i=0; i<a_list.Count; i++){
+			if((int)a_list[i].GetField(a_no_field).i == a_no)
+				return a_list[i].GetField(a_name_field).str;
 		}
 		return string.Empty;
 	}

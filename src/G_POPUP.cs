@@ -103,19 +103,19 @@ public class G_POPUP : MonoBehaviour {
 	// The versus result, which also goes to the server (1 won, 0 lost) once a battle: a result
 	// already shown is neither reported again nor turned into the other.
 	public void on_pop_vs_win(){
-		if(obj_pop[5].activeSelf || obj_pop[6].activeSelf)
-			return;
-		m_label_vs_win.text = "WIN  " + G_CLIENT_DATA.instance.g_vs_user_nick;
-		obj_pop[5].SetActive(true);
-		G_HTTP.instance.vs_winlose(1);
+		pop_vs_result(5, m_label_vs_win, "WIN  ", 1);
 	}
 
 	public void on_pop_vs_lose(){
+		pop_vs_result(6, m_label_vs_lose, "LOSE  ", 0);
+	}
+
+	void pop_vs_result(int a_pop, UILabel a_label, string a_text, int a_winlose){
 		if(obj_pop[5].activeSelf || obj_pop[6].activeSelf)
 			return;
-		m_label_vs_lose.text = "LOSE  " + G_CLIENT_DATA.instance.g_vs_user_nick;
-		obj_pop[6].SetActive(true);
-		G_HTTP.instance.vs_winlose(0);
+		a_label.text = a_text + G_CLIENT_DATA.instance.g_vs_user_nick;
+		obj_pop[a_pop].SetActive(true);
+		G_HTTP.instance.vs_winlose(a_winlose);
 	}
 
 	public void play_up_seccess(){

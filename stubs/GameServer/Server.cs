@@ -1,6 +1,6 @@
 // Stand-in for the game's server: the PHP endpoints that G_HTTP posts its forms to, answered on a
 // loopback URL from what the client sent, with every account kept in memory and, when started with
-// a file, in that file too (read at start, written after each request).
+// a file, in that file too (read at start, written after each request that changed them).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -33,7 +33,7 @@ namespace GameServer
         static HttpListener s_listener;
         static string s_version = "1";
         static int s_notice, s_candy;
-        static string s_save;
+        static string s_save, s_saved; // the file, and the accounts as it holds them
         static readonly JsonSerializerOptions s_file_json = new JsonSerializerOptions { IncludeFields = true };
 
         // Candy the client's own code names per item (G_IAP product names, G_HTTP.buy_Item and calc_candy).
@@ -61,8 +61,9 @@ namespace GameServer
             {
                 s_accounts.Clear();
                 s_save = a_save;
-                if (a_save != null && File.Exists(a_save))
-                    s_accounts.AddRange(JsonSerializer.Deserialize<List<Account>>(File.ReadAllText(a_save), s_file_json));
+                s_saved = a_save != null && File.Exists(a_save) ? File.ReadAllText(a_save) : null;
+                if (s_saved != null)
+                    s_accounts.AddRange(JsonSerializer.Deserialize<List<Account>>(s_saved, s_file_json));
                 s_version = a_version;
                 s_notice = a_notice;
                 s_candy = a_candy;
@@ -104,7 +105,8 @@ namespace GameServer
                 lock (s_lock)
                 {
                     reply = Answer(name, form);
-                    if (s_save != null) File.WriteAllText(s_save, JsonSerializer.Serialize(s_accounts, s_file_json));
+                    string accounts = s_save == null ? null : JsonSerializer.Serialize(s_accounts, s_file_json);
+                    if (accounts != s_saved) File.WriteAllText(s_save, s_saved = accounts);
                 }
                 byte[] body = reply == null ? new byte[0] : Encoding.UTF8.GetBytes(JsonSerializer.Serialize(reply, reply.GetType(), s_json));
                 a_ctx.Response.StatusCode = reply == null ? 404 : 200;
