@@ -1503,9 +1503,8 @@ public class G_DB : MonoBehaviour {
         {
             equip_json.AddField("result", result);
 
-            // The upgrade is only written for unequipped items (equip_join = 0). On an equipped
-            // item, gold is spent and success is reported, but equip_up does not change.
-            List<DB_user_get_equip> l_user_up_equip = dbManager.Query<DB_user_get_equip>("UPDATE user_get_equip SET equip_up = equip_up + " + 1 + " WHERE  equip_join = " + 0 + " AND equip_auto_no = " + a_equip_auto_no + "");
+            // The upgrade is written whether the item is worn or not.
+            List<DB_user_get_equip> l_user_up_equip = dbManager.Query<DB_user_get_equip>("UPDATE user_get_equip SET equip_up = equip_up + " + 1 + " WHERE equip_auto_no = " + a_equip_auto_no + "");
 
         }
         else
@@ -1753,7 +1752,7 @@ public class G_DB : MonoBehaviour {
 
 
 		// A server entry overwrites the local level and card count. EXP maps to char_card_get, and
-		// a character missing locally is inserted at level 1 and unplaced.
+		// a character missing locally is inserted with the server's level and count, unplaced.
 		for(int i = 0; i < a_char.Length; i++)
 		{
 			List<DB_user_get_character> l_user_set_char1 = dbManager.Query<DB_user_get_character>("SELECT *  FROM user_get_character WHERE char_no = \"" + System.Convert.ToInt32(a_char[i].NUM) + "\"");

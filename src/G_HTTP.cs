@@ -354,13 +354,11 @@ public class G_HTTP : MonoBehaviour
             myObject = JsonUtility.FromJson<C_Login>(www.text);
             string result = myObject.ErrorCode;
 
-            //현재 나의 데이터 로컬 동기화
-            G_DB.instance.update_battle_result(G_CLIENT_DATA.instance.getset_id, a_winlose);
-
             switch (result)
             {
                 case "0":
-
+                    //현재 나의 데이터 로컬 동기화
+                    G_DB.instance.update_battle_result(G_CLIENT_DATA.instance.getset_id, a_winlose);
                     break;
                 case "-1":
 

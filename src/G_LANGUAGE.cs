@@ -197,8 +197,8 @@ public class G_LANGUAGE : MonoBehaviour
     }
     /// <summary>
     /// Maps a SystemLanguage name to the column index used in each line of the language file:
-    /// Korean 0, English 1, Chinese 2, Japanese 3, Vietnamese 4, Indonesian 5. Any other name falls
-    /// back to 1, so unlisted languages read English.
+    /// Korean 0, English 1, Chinese 2 (ChineseSimplified and ChineseTraditional too), Japanese 3,
+    /// Vietnamese 4, Indonesian 5. Any other name falls back to 1, so unlisted languages read English.
     /// </summary>
     public int language_parse(string a_language)
     {
@@ -213,7 +213,7 @@ public class G_LANGUAGE : MonoBehaviour
         {
             language = 1;
         }
-        else if (a_language == "Chinese")
+        else if (a_language == "Chinese" || a_language == "ChineseSimplified" || a_language == "ChineseTraditional")
         {
             language = 2;
         }

@@ -29,7 +29,7 @@ public class G_SCENE : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		if(Input.GetKey(KeyCode.Escape)){
+		if(Input.GetKeyDown(KeyCode.Escape)){
 			if(g_i_now_scene == 2){
 				G_POPUP.instance.pop_open(11);
 			}

@@ -99,9 +99,8 @@ public class G_SOUND : MonoBehaviour {
 	}
 
 	public void on_vivrator(){
-		if(G_CLIENT_DATA.instance.getset_vivrator == 1){ // 진동ON
-			// Unlike sound, a missing key is not treated as on here; only a setting of exactly 1
-			// vibrates.
+		if(G_CLIENT_DATA.instance.getset_vivrator == 1 || !PlayerPrefs.HasKey("vivrator")){ // 진동ON
+			// As with sound, a missing key counts as on.
 			Handheld.Vibrate(); // 진동
 		}
 	}

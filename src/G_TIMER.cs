@@ -142,6 +142,9 @@ public class G_TIMER : MonoBehaviour
 			buff_iap_def_TimerEndTimestamp = ReadTimestamp("buff_iap_def_TIme",			UnbiasedTime.Instance.Now().AddSeconds(m_iap_Def));
 			buff_iap_speed_TimerEndTimestamp = ReadTimestamp("buff_iap_speed_TIme",		UnbiasedTime.Instance.Now().AddSeconds(m_iap_Speed));
 			buff_iap_attack_TimerEndTimestamp = ReadTimestamp("buff_iap_attack_TIme",	UnbiasedTime.Instance.Now().AddSeconds(m_iap_Attack));
+
+			calc_sassge();
+			calc_key();
 		}
 	}
 
@@ -226,7 +229,7 @@ public class G_TIMER : MonoBehaviour
 		{
 			if(!G_CLIENT_DATA.instance.g_b_key_max)
 			{
-				m_label_key.text = "[ffff00]Time[-] 3:00";
+				m_label_key.text = "[ffff00]Time[-] 30:00";
 			}
 			else
 			{
@@ -246,7 +249,7 @@ public class G_TIMER : MonoBehaviour
 	{
 		System.TimeSpan timeDifference = UnbiasedTime.Instance.Now() - saussageTimerEndTimestamp;
 
-		int cort = System.Convert.ToInt32(System.Convert.ToDouble(timeDifference.TotalSeconds) / System.Convert.ToDouble(m_saussageTime));
+		int cort = (int)(System.Convert.ToDouble(timeDifference.TotalSeconds) / System.Convert.ToDouble(m_saussageTime));
 		if(cort > 0)
 		{
 			G_CLIENT.instance.send_cs_update_saussage(G_CLIENT_DATA.instance.getset_id, cort);
@@ -257,10 +260,11 @@ public class G_TIMER : MonoBehaviour
 	{
 		System.TimeSpan timeDifference = keyTimerEndTimestamp - UnbiasedTime.Instance.Now();
 		
-		int cort = System.Convert.ToInt32(System.Convert.ToDouble(timeDifference.TotalSeconds) / System.Convert.ToDouble(m_keyTime));
+		int cort = System.Convert.ToInt32(System.Math.Ceiling(System.Convert.ToDouble(timeDifference.TotalSeconds) / System.Convert.ToDouble(m_keyTime)));
 		if(cort <= 0)
 		{
-			G_DB.instance.update_key(1);
+			for(int i = cort; i <= 0; i++)
+				G_DB.instance.update_key(1);
 			
 			on_keyTime_reset();
 		}

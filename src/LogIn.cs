@@ -56,6 +56,11 @@ public class LogIn : MonoBehaviour {
 
 	void OnDestroy() 
 	{
+		GoogleCloudMessageService.ActionCMDRegistrationResult -= HandleActionCMDRegistrationResult;
+		GoogleCloudMessageService.ActionCouldMessageLoaded -= OnMessageLoaded;
+		GoogleCloudMessageService.ActionGCMPushLaunched -= HandleActionGCMPushLaunched;
+		GoogleCloudMessageService.ActionGCMPushReceived -= HandleActionGCMPushReceived;
+
 		if(!Singleton<GooglePlayConnection>.IsDestroyed) {
 			GooglePlayConnection.ActionPlayerConnected -= OnPlayerConnected;
 			GooglePlayConnection.ActionPlayerDisconnected -= OnPlayerDisconnected;

@@ -793,8 +793,7 @@ public class M_CHARACTER : MonoBehaviour
 	public void draw_char_change(int a_char_no)
 	{
 		// A transform recomputes power and defence from the new number's data. Health is not reset
-		// here, but the equipment loop below still adds health again on every transform and
-		// revert.
+		// here, and the equipment's health, already in it since init_character, is not added again.
 		for(int i=0; i<G_CLIENT_DATA.instance.g_json_char_get_list.Count; i++) {
 		
 			if(System.Convert.ToInt32(G_CLIENT_DATA.instance.g_json_char_get_list[i].GetField("char_no").i) == m_i_char_no) {
@@ -835,7 +834,6 @@ public class M_CHARACTER : MonoBehaviour
 					// equip_up.
 					m_i_char_power += System.Convert.ToInt32(G_CLIENT_DATA.instance.g_json_equip_set_list[j].GetField("equip_power").i) + (System.Convert.ToInt32(G_CLIENT_DATA.instance.g_json_equip_set_list[j].GetField("equip_up_power").i) * System.Convert.ToInt32(G_CLIENT_DATA.instance.g_json_equip_get_list[i].GetField("equip_level").i));
 					m_i_char_def += System.Convert.ToInt32(G_CLIENT_DATA.instance.g_json_equip_set_list[j].GetField("equip_def").i) + (System.Convert.ToInt32(G_CLIENT_DATA.instance.g_json_equip_set_list[j].GetField("equip_up_def").i) * System.Convert.ToInt32(G_CLIENT_DATA.instance.g_json_equip_get_list[i].GetField("equip_level").i));
-					m_f_char_hp += System.Convert.ToInt32(G_CLIENT_DATA.instance.g_json_equip_set_list[j].GetField("equip_hp").i) + (System.Convert.ToInt32(G_CLIENT_DATA.instance.g_json_equip_set_list[j].GetField("equip_up_hp").i) * System.Convert.ToInt32(G_CLIENT_DATA.instance.g_json_equip_get_list[i].GetField("equip_level").i));
 				}
 			}
 		}

@@ -86,6 +86,8 @@ public class M_CHARACTER_FIRE_FRIEND : MonoBehaviour
         b_fire = true;
         m_i_power = a_power;
         m_f_fireDistance = a_f_fireDistance;
+        t1 = 0;
+        t_attack1 = 0;
 
         transform.position = new Vector3(a_pos.x, a_pos.y + m_f_fire_yPos, a_pos.z);
 
@@ -101,6 +103,8 @@ public class M_CHARACTER_FIRE_FRIEND : MonoBehaviour
         b_fire = true;
         m_i_power = a_power;
         m_f_fireDistance = a_f_fireDistance;
+        t1 = 0;
+        t_attack1 = 0;
 
         transform.position = new Vector3(a_pos.x, a_pos.y + m_f_fire_yPos, a_pos.z);
 

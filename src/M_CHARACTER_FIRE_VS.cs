@@ -45,7 +45,7 @@ public class M_CHARACTER_FIRE_VS : MonoBehaviour
                 b_fire = false;
                 init_fire();
                 t1 = 0;
-
+                return;
             }
 
             t_attack1 += Time.deltaTime;
@@ -74,6 +74,8 @@ public class M_CHARACTER_FIRE_VS : MonoBehaviour
     {
         b_fire = true;
         m_i_power = a_power;
+        t1 = 0;
+        t_attack1 = 0;
 
         transform.position = new Vector3(a_pos.x, a_pos.y + m_f_fire_yPos, a_pos.z);
 

@@ -384,7 +384,7 @@ public class M_CHARACTER_VS : MonoBehaviour {
 
 				// Melee damage is applied immediately; the target still ignores it when farther
 				// than 0.8.
-				m_obj_enemy.transform.GetComponent<M_CHARACTER_VS>().on_char_suffer(m_i_char_power, m_obj_enemy);	//타격 데미지 입음 판정
+				m_obj_enemy.transform.GetComponent<M_CHARACTER_VS>().on_char_suffer(m_i_char_power, this.gameObject);	//타격 데미지 입음 판정
 
 				transform.GetComponent<UISpriteAnimation>().frameIndex = 0;
 				e_state = E_CHARSTATE.ATTACK;					//캐릭터 스테이트 : 공격

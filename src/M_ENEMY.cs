@@ -120,7 +120,7 @@ public class M_ENEMY : MonoBehaviour
 		{
 			x2 = 0f;
 		}
-		this.m_rand_pos = new Vector3(x2, y, base.transform.position.z);
+		this.m_rand_pos = new Vector3(x2, y, base.transform.localPosition.z);
 	}
 
 	public void init_enemy(int a_level, int a_power, int a_def, int a_hp, int a_speed, int a_attack_kind)

@@ -66,8 +66,8 @@ public class Plugin_UnityAD : MonoBehaviour
     /// </summary>
     public void ShowRewardedAd(int a_case)
     {
-        // m_bool_ad_view_click blocks repeat taps until a result handler clears it;
-        // HandleOnRewardedVideoAdFailedToLoad does not clear it.
+        // m_bool_ad_view_click blocks repeat taps until a result, close or failed-load handler
+        // clears it.
         if (!m_bool_ad_view_click)
         {
             m_bool_ad_view_click = true;
@@ -252,6 +252,7 @@ public class Plugin_UnityAD : MonoBehaviour
 
     public void HandleOnRewardedVideoAdFailedToLoad()
     {
+	    m_bool_ad_view_click = false;
 	    G_POPUP.instance.pop_notice_ok_open(G_LANGUAGE.instance.m_string_ad_fail);		// 광고를 실행하지 못 했습니다.
 	    G_POPUP.instance.pop_timescale_reset();
     }

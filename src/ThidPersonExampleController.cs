@@ -69,8 +69,7 @@ public class ThidPersonExampleController : MonoBehaviour {
 
         if (!b_attack)
         {
-			// While b_suffer is set, movement is cut to 5 percent and the x clamp pulls the player
-			// to ±0.075.
+			// While b_suffer is set, movement is cut to 5 percent; the x clamp holds the player at ±1.5.
 			float f_rate = 0.05f;
 			if (!b_suffer)
 			{
@@ -79,11 +78,11 @@ public class ThidPersonExampleController : MonoBehaviour {
 
             if (_characterController.transform.position.x > 1.5f)
             {
-                _characterController.transform.position = new Vector3(1.5f * f_rate, _characterController.transform.position.y);
+                _characterController.transform.position = new Vector3(1.5f, _characterController.transform.position.y);
             }
             else if (_characterController.transform.position.x < -1.5f)
             {
-                _characterController.transform.position = new Vector3(-1.5f * f_rate, _characterController.transform.position.y);
+                _characterController.transform.position = new Vector3(-1.5f, _characterController.transform.position.y);
             }
 
             if (_characterController.transform.position.y > 0.1f)

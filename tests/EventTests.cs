@@ -93,13 +93,20 @@ public class EventTests
 	{
 		Harness.login();
 		Advertisement.test_ready = false;
+		AndroidAdMob.test_load_fails = true;
 		try
 		{
+			// a video that fails to load grants nothing, says so and lifts the guard
+			Harness.run("tap Plugin_UnityAD ShowRewardedAd 3", "wait 1");
+			Assert.Equal(31, user().user_sausage);
+			Assert.Equal(G_LANGUAGE.instance.m_string_ad_fail, G_POPUP.instance.m_label_notice_ok.text);
+			AndroidAdMob.test_load_fails = false;
 			Harness.run("tap Plugin_UnityAD ShowRewardedAd 3", "wait 1", "tap Plugin_UnityAD ShowRewardedAd 3", "wait 1");
 		}
 		finally
 		{
 			Advertisement.test_ready = true;
+			AndroidAdMob.test_load_fails = false;
 		}
 		Assert.Equal(231, user().user_sausage);
 		Assert.Equal(G_LANGUAGE.instance.m_string_ad_view_sossage, G_POPUP.instance.m_label_notice_ok.text);
@@ -206,18 +213,18 @@ public class EventTests
 		Harness.login();
 		G_DB.instance.dbManager.Query<DB_user_set>("UPDATE user_set SET user_sausage = 20");
 		Harness.run("tap G_CLIENT send_cs_login");
-		move_back("keyTIme", 1);
+		move_back("keyTIme", 1801); // two due while paused
 		move_back("eventTIme", 1);
 		Harness.run("wait 185"); // the clock follows the game's time
 		string screen = Harness.show();
 		Assert.Contains("sausage_0: \"21\"", screen);
 		Assert.Matches("sausage_timer: \"\\[ffff00\\]Time\\[-\\] 2:5\\d\"", screen);
-		Assert.Equal(6, user().user_key);
+		Assert.Equal(7, user().user_key);
 		Assert.Contains("event_menu", screen);
 		// not yet due: nothing more
 		Harness.run("wait 5");
 		Assert.Equal(21, user().user_sausage);
-		Assert.Equal(6, user().user_key);
+		Assert.Equal(7, user().user_key);
 	}
 
 	[Fact]
@@ -234,19 +241,27 @@ public class EventTests
 	}
 
 	[Fact]
-	public void sausages_owed_while_quit_are_given_at_the_next_start()
+	public void sausages_and_keys_owed_while_quit_are_given_at_the_next_start()
 	{
 		Harness.login();
 		G_DB.instance.dbManager.Query<DB_user_set>("UPDATE user_set SET user_sausage = 15");
 		Harness.run("quit");
 		DateTime kept = DateTime.FromBinary(Convert.ToInt64(PlayerPrefs.GetString("saussageTIme")));
 		Assert.InRange((kept - UnbiasedTime.Instance.Now()).TotalSeconds, 170, 181);
-		// 30 minutes gone: one due at the end time and ten more after it
-		PlayerPrefs.SetString("saussageTIme", DateTime.Now.AddSeconds(-1801).ToBinary().ToString());
-		string url = G_CLIENT_DATA.instance.g_url;
-		Host.GameHost.start(url, Harness.data_path, SystemLanguage.English);
-		Harness.run("wait 2", "tap LogIn ConncetButtonPress", "wait 2");
-		Assert.Equal(26, user().user_sausage);
+		// 30 minutes gone: one sausage due at the end time and ten more after it; two key periods
+		// and a bit gone: three keys
+		Action<int, int> restart = (a_sausage_past, a_key_past) => {
+			PlayerPrefs.SetString("saussageTIme", DateTime.Now.AddSeconds(-a_sausage_past).ToBinary().ToString());
+			PlayerPrefs.SetString("keyTIme", DateTime.Now.AddSeconds(-a_key_past).ToBinary().ToString());
+			Host.GameHost.start(G_CLIENT_DATA.instance.g_url, Harness.data_path, SystemLanguage.English);
+			Harness.run("wait 2", "tap LogIn ConncetButtonPress", "wait 2");
+		};
+		restart(1801, 3700);
+		Assert.Equal((26, 8), (user().user_sausage, user().user_key));
+		// 100 s past the end: the one sausage due; a key still 10 minutes away: none yet
+		Harness.run("quit");
+		restart(100, -600);
+		Assert.Equal((27, 8), (user().user_sausage, user().user_key));
 	}
 
 	// ---------------------------------------------------------------- 16 missions
@@ -311,9 +326,31 @@ public class EventTests
 		far.transform.position = f.transform.position + new Vector3(0.8f, 0f, 0f);
 		f.on_char_suffer(200, far);
 		Assert.Equal(90f, f.m_f_char_hp, 3);
+		// a melee blow from out of reach: nothing either
+		M_CHARACTER_VS mine = fighter(true, 0);	// Momo: melee
+		mine.m_obj_enemy = f.gameObject;
+		mine.transform.position = f.transform.position + new Vector3(2f, 0f, 0f);
+		mine.on_punch(0);
+		Assert.Equal(90f, f.m_f_char_hp, 3);
 		// hp at 0: dead
 		f.on_char_suffer(110, f.gameObject);
 		Assert.Equal(M_CHARACTER_VS.E_CHARSTATE.DEATH, f.e_state);
+
+		// a shot retired by a hit flies its whole 0.3 s when fired again
+		Harness.run("wait 0.02");	// the shots hide themselves as they start
+		foreach (GameObject o in V_BATTLE.instance.m_obj_chars)
+			o.GetComponent<M_CHARACTER_VS>().enabled = false;
+		foreach (GameObject o in V_BATTLE.instance.m_obj_chars_enemy)
+			o.GetComponent<M_CHARACTER_VS>().enabled = false;
+		Time.timeScale = 1f;
+		GameObject target = fighter(false, 1).gameObject;
+		mine.m_obj_enemy = target;
+		mine.m_obj_fire.on_fire(target.transform.position, 1, 0f);
+		Harness.run("wait 0.1");
+		Assert.False(mine.m_obj_fire.b_fire);
+		mine.m_obj_fire.on_fire(target.transform.position + new Vector3(5f, 0f, 0f), 1, 0f);
+		Harness.run("wait 0.26");
+		Assert.True(mine.m_obj_fire.b_fire);
 	}
 
 	[Fact]

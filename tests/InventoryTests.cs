@@ -333,6 +333,9 @@ public class InventoryTests
 		Assert.Equal((0, 1), (user().user_gold, equips()[0].equip_up));
 		Assert.Equal(0, up(10, 39000)); // ten done: always fails, gold still taken
 		Assert.Equal((0, 10), (user().user_gold, equips()[0].equip_up));
+		sql("UPDATE user_get_equip SET equip_join = 1, equip_char_id = 0");
+		Assert.Equal(1, up(0, 9000)); // worn: upgraded all the same
+		Assert.Equal(1, equips()[0].equip_up);
 
 		// failure chance: 1 -> 20 %, 3 -> 50 %, 5 -> 70 %, 9 -> 90 %
 		UnityEngine.Random.InitState(7);

@@ -93,6 +93,14 @@ public class StageTests
 		// The enemies fight back once they are near or hit.
 		Harness.run("wait 2");
 		Assert.True(fighter(0).m_f_char_hp < fighter(0).m_f_char_hp_first);
+
+		// Hurt past the x limit, the player is held at the edge.
+		ThidPersonExampleController.instance.b_attack = false;
+		ThidPersonExampleController.instance.b_suffer = true;
+		Transform player = V_GAME.instance.m_obj_character.transform;
+		player.position = new Vector3(2f, player.position.y, player.position.z);
+		Harness.run("wait 0.02");
+		Assert.Equal(1.5f, player.position.x, 3);
 	}
 
 	[Fact]
@@ -120,6 +128,8 @@ public class StageTests
 		// Rex (9) leads Momo and Coco: his skills are a stronger shot, a power buff, the allies and
 		// the transform into Rex Max (10), whose second skill is the speed buff.
 		G_DB.instance.update_end_reward3(9, 0);
+		G_DB.instance.update_end_reward2(21);	// a heart (50 hp) that Rex wears
+		sql("UPDATE user_get_equip SET equip_char_id = 9, equip_join = 1");
 		Harness.run("tap G_CLIENT send_cs_char_change G_CLIENT_DATA.getset_id 9,0,7", "tap G_CLIENT send_cs_game_init 1-1", "wait 3.5");
 		M_CHARACTER rex = fighter(0);
 		Assert.Equal(9, rex.m_i_char_no);
@@ -154,6 +164,10 @@ public class StageTests
 		Assert.Equal(9, rex.m_i_char_no);
 		Assert.Equal(0.5f, rex.m_f_char_speed);
 		Assert.False(rex.m_obj_specials[1].activeSelf);
+		// the revert leaves his health as it was: the heart is counted once
+		float health = rex.m_f_char_hp;
+		rex.reset_char_change();
+		Assert.Equal(health, rex.m_f_char_hp);
 
 		float hp = enemy_hp();
 		string screen = Harness.run("tap M_CHARACTER on_punch 3", "wait 0.1", "show");

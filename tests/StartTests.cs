@@ -172,8 +172,8 @@ public class StartTests
 	{
 		Harness.start();
 		G_LANGUAGE l = G_LANGUAGE.instance;
-		string[] names = { "Korean", "English", "Chinese", "Japanese", "Vietnamese", "Indonesian", "French", "" };
-		Assert.Equal(new[] { 0, 1, 2, 3, 4, 5, 1, 1 }, names.Select(l.language_parse));
+		string[] names = { "Korean", "English", "Chinese", "Japanese", "Vietnamese", "Indonesian", "French", "", "ChineseSimplified", "ChineseTraditional" };
+		Assert.Equal(new[] { 0, 1, 2, 3, 4, 5, 1, 1, 2, 2 }, names.Select(l.language_parse));
 	}
 
 	[Fact]
@@ -245,9 +245,10 @@ public class StartTests
 	{
 		Harness.login();
 		string screen = "";
-		string output = log(() => screen = Harness.run("key Escape", "wait 0.1", "show"));
+		// held for two frames: one press
+		string output = log(() => screen = Harness.run("key Escape", "wait 0.02", "key Escape", "wait 0.1", "show"));
 		Assert.Contains("Popups/pop_1/notice_0/TEXT: \"" + G_LANGUAGE.instance.m_string_quit + "\"", screen);
-		Assert.Contains("[Ads] video shown", output);
+		Assert.Single(System.Text.RegularExpressions.Regex.Matches(output, @"\[Ads\] video shown"));
 		Assert.Equal(1f, Time.timeScale);
 		Assert.DoesNotContain("pop_11", screen);
 

@@ -144,16 +144,19 @@ namespace UnityEngine
 		Escape = 27
 	}
 
-	/// <summary>Keys come only from the host: a key pressed with press_key is down during the next frame.</summary>
+	/// <summary>Keys come only from the host: a key pressed with press_key is down during the next frame;
+	/// pressed again for the frame after, it is held.</summary>
 	public static class Input
 	{
 		static HashSet<KeyCode> s_pending = new HashSet<KeyCode>();
 		static HashSet<KeyCode> s_current = new HashSet<KeyCode>();
+		static HashSet<KeyCode> s_previous = new HashSet<KeyCode>();
 
 		public static void press_key(KeyCode a_key) { s_pending.Add(a_key); }
 
 		internal static void begin_frame()
 		{
+			s_previous = s_current;
 			s_current = s_pending;
 			s_pending = new HashSet<KeyCode>();
 		}
@@ -162,9 +165,11 @@ namespace UnityEngine
 		{
 			s_pending.Clear();
 			s_current.Clear();
+			s_previous.Clear();
 		}
 
-		public static bool GetKey(KeyCode a_key) { return s_current.Contains(a_key); }
+		/// <summary>Only in the first frame of a press: a key pressed in the frame before too is held.</summary>
+		public static bool GetKeyDown(KeyCode a_key) { return s_current.Contains(a_key) && !s_previous.Contains(a_key); }
 	}
 
 	/// <summary>The engine's console: everything goes to standard output.</summary>
