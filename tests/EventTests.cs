@@ -1,4 +1,4 @@
-// Jobs 13-18 (rewarded ads, buffs, timers, missions, versus battle and ranking) and the rules they
+// Rewarded ads, buffs, timers, missions, versus battle and ranking, and the rules they
 // rest on: G_TIMER's buff expiry and sausage regrowth, M_CHARACTER_VS's damage, V_BATTLE's end at
 // three deaths, and init_my_vs_info's string as V_BATTLE.init_stage reads it back.
 using System;

@@ -1,5 +1,5 @@
 // Starts the game server stand-in and the game's host with a fresh data folder, and drives the
-// game with the host's own commands, as the jobs in JOBS.md are run.
+// game with the host's own commands, as a player would from the start.
 using System;
 using System.IO;
 using System.Net;

@@ -1,5 +1,5 @@
 // Formation, equipment, the shop, in-app purchase, player data from the server and the special
-// rewards (jobs 9-12, 21, 22), then the G_DB and G_HTTP rules they rest on.
+// rewards, then the G_DB and G_HTTP rules they rest on.
 using System;
 using System.Collections;
 using System.Collections.Generic;

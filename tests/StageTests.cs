@@ -1,5 +1,6 @@
-// The adventure stage (jobs 6-8 of JOBS.md) and the rules it rests on: the fill of M_FILLAMOUNT, the
-// damage of M_CHARACTER and M_ENEMY, and G_DB's stage entry, reward draw, experience and progress.
+// The adventure stage with its skills, allies and character death, and the rules it rests on: the
+// fill of M_FILLAMOUNT, the damage of M_CHARACTER and M_ENEMY, and G_DB's stage entry, reward draw,
+// experience and progress.
 using System;
 using System.Collections.Generic;
 using UnityEngine;

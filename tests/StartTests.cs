@@ -1,5 +1,5 @@
-// Jobs 1-5, 19, 20, 23 and 24 of JOBS.md (start, login, tutorial, language, sound, notice and
-// connection, back key, Google Play services, small components) and the rules they rest on.
+// Start, login, tutorial, language, sound, notice and connection, back key, Google Play services
+// and the small components, and the rules they rest on.
 using System;
 using System.Collections.Generic;
 using System.IO;
