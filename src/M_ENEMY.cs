@@ -92,35 +92,35 @@ public class M_ENEMY : MonoBehaviour
 	/// </summary>
 	public void draw_enemy_rand_pos()
 	{
-		float x = UnityEngine.Random.Range(-100f, 100f);
-		float num = UnityEngine.Random.Range(-100f, 100f);
-		float x2 = 0f;
+		float x_offset = UnityEngine.Random.Range(-100f, 100f);
+		float y_offset = UnityEngine.Random.Range(-100f, 100f);
+		float x = 0f;
 		float y = 0f;
-		if (num + base.transform.localPosition.y < 0f && num + base.transform.localPosition.y > -250f)
+		if (y_offset + base.transform.localPosition.y < 0f && y_offset + base.transform.localPosition.y > -250f)
 		{
-			y = num + base.transform.localPosition.y;
+			y = y_offset + base.transform.localPosition.y;
 		}
-		else if (0f <= num + base.transform.localPosition.y)
+		else if (0f <= y_offset + base.transform.localPosition.y)
 		{
 			y = 0f;
 		}
-		else if (num + base.transform.localPosition.y <= -250f)
+		else if (y_offset + base.transform.localPosition.y <= -250f)
 		{
 			y = -250f;
 		}
-		if (x + base.transform.localPosition.x < 1150f && x + base.transform.localPosition.x > 0f)
+		if (x_offset + base.transform.localPosition.x < 1150f && x_offset + base.transform.localPosition.x > 0f)
 		{
-			x2 = x + base.transform.localPosition.x;
+			x = x_offset + base.transform.localPosition.x;
 		}
-		else if (1150f <= x + base.transform.localPosition.x)
+		else if (1150f <= x_offset + base.transform.localPosition.x)
 		{
-			x2 = 1150f;
+			x = 1150f;
 		}
-		else if (x + base.transform.localPosition.x <= 0f)
+		else if (x_offset + base.transform.localPosition.x <= 0f)
 		{
-			x2 = 0f;
+			x = 0f;
 		}
-		this.m_rand_pos = new Vector3(x2, y, base.transform.localPosition.z);
+		this.m_rand_pos = new Vector3(x, y, base.transform.localPosition.z);
 	}
 
 	public void init_enemy(int a_level, int a_power, int a_def, int a_hp, int a_speed, int a_attack_kind)
@@ -140,7 +140,7 @@ public class M_ENEMY : MonoBehaviour
 		this.m_i_enemy_power = a_power;
 		this.m_i_enemy_def = a_def;
 		this.m_i_enemy_hp_first = a_hp;
-		this.m_f_enemy_hp = (float)a_hp;
+		this.m_f_enemy_hp = a_hp;
 		this.m_i_enemy_speed = a_speed;
 		this.m_i_enemy_attack_kind = a_attack_kind;
 		this.draw_enemy_slider_init();
@@ -151,13 +151,11 @@ public class M_ENEMY : MonoBehaviour
 		this.m_rand_pos = new Vector3(base.transform.localPosition.x, base.transform.localPosition.y, base.transform.localPosition.z);
 		base.transform.Find("shadow").gameObject.SetActive(true);
 		base.transform.GetComponent<TweenColor>().ResetToBeginning();
-		base.transform.GetComponent<BoxCollider>().size = new Vector3((float)base.transform.GetComponent<UISprite>().width, (float)base.transform.GetComponent<UISprite>().height, 0f);
+		base.transform.GetComponent<BoxCollider>().size = new Vector3(base.transform.GetComponent<UISprite>().width, base.transform.GetComponent<UISprite>().height, 0f);
 	}
 
 	public void on_enemy_suffer(int a_power, int a_attack_case)
 	{
-		float num = (float)a_power;
-		float num2 = (float)this.m_i_enemy_def;
 		this.m_b_first_attack = true;
 		G_SOUND.instance.play_character_sound(6);
 		int random = UnityEngine.Random.Range(0, 5);
@@ -175,13 +173,13 @@ public class M_ENEMY : MonoBehaviour
 		// Damage is 10% of the attacker's power plus 80% of the power above defense, floored at
 		// zero. Example: power 50, def 20 gives 5 + 24 = 29; power 10, def 30 gives 1 - 16,
 		// clamped to 0.
-		float num3 = 0.1f * num + 0.8f * (num - num2);
-		if (num3 <= 0f)
+		float damage = 0.1f * a_power + 0.8f * (a_power - this.m_i_enemy_def);
+		if (damage <= 0f)
 		{
-			num3 = 0f;
+			damage = 0f;
 		}
-		this.m_f_enemy_hp -= num3;
-		this.draw_score_label(Mathf.RoundToInt(num3), a_attack_case);
+		this.m_f_enemy_hp -= damage;
+		this.draw_score_label(Mathf.RoundToInt(damage), a_attack_case);
 		if (this.m_f_enemy_hp <= 0f)
 		{
 			// Dropping every pending Invoke keeps a queued attack release or fire from running
@@ -202,7 +200,7 @@ public class M_ENEMY : MonoBehaviour
 		}
 		// Can go below zero on overkill, since hp is not clamped. hp_first must be nonzero, or the
 		// division yields infinity or NaN.
-		this.m_slider_hp.sliderValue = this.m_f_enemy_hp / (float)this.m_i_enemy_hp_first;
+		this.m_slider_hp.sliderValue = this.m_f_enemy_hp / this.m_i_enemy_hp_first;
 	}
 
 	private System.Collections.IEnumerator on_suffer_check(float a_power, float a_def)
@@ -212,8 +210,6 @@ public class M_ENEMY : MonoBehaviour
 
 	public void on_enemy_suffer_from_friend(int a_power, int a_attack_case, GameObject a_friend)
 	{
-		float num = (float)a_power;
-		float num2 = (float)this.m_i_enemy_def;
 		this.m_b_first_attack = true;
 		G_SOUND.instance.play_character_sound(6);
 		int random = UnityEngine.Random.Range(0, 5);
@@ -228,13 +224,13 @@ public class M_ENEMY : MonoBehaviour
 			this.e_state = E_ENEMYSTATE.SUFFER;
 			this.play_enemy_ani();
 		}
-		float num3 = 0.1f * num + 0.8f * (num - num2);
-		if (num3 <= 0f)
+		float damage = 0.1f * a_power + 0.8f * (a_power - this.m_i_enemy_def);
+		if (damage <= 0f)
 		{
-			num3 = 0f;
+			damage = 0f;
 		}
-		this.m_f_enemy_hp -= num3;
-		this.draw_score_label(Mathf.RoundToInt(num3), a_attack_case);
+		this.m_f_enemy_hp -= damage;
+		this.draw_score_label(Mathf.RoundToInt(damage), a_attack_case);
 		if (this.m_f_enemy_hp <= 0f)
 		{
 			base.CancelInvoke();
@@ -248,7 +244,7 @@ public class M_ENEMY : MonoBehaviour
 		{
 			base.Invoke("draw_enemy_suffer_release", 0.1f);
 		}
-		this.m_slider_hp.sliderValue = this.m_f_enemy_hp / (float)this.m_i_enemy_hp_first;
+		this.m_slider_hp.sliderValue = this.m_f_enemy_hp / this.m_i_enemy_hp_first;
 	}
 
 	private void draw_enemy_suffer_release()
@@ -380,51 +376,51 @@ public class M_ENEMY : MonoBehaviour
 				// between 0.2 and 0.25.
 				if (Mathf.Abs(this.charPos.position.y - base.transform.position.y) > 0.001f && 0.25f < this.m_fDistance)
 				{
-					float num = 0f;
+					float x_offset = 0f;
 					if (this.charPos.position.x < base.transform.position.x)
 					{
 						if (Convert.ToInt32(this.m_enemy_name) == 21 || Convert.ToInt32(this.m_enemy_name) == 24 || Convert.ToInt32(this.m_enemy_name) == 27 || Convert.ToInt32(this.m_enemy_name) == 28 || Convert.ToInt32(this.m_enemy_name) == 40)
 						{
-							num = 0.6f;
+							x_offset = 0.6f;
 						}
 						else
 						{
-							num = 0.46f;
+							x_offset = 0.46f;
 						}
 					}
 					else if (Convert.ToInt32(this.m_enemy_name) == 21 || Convert.ToInt32(this.m_enemy_name) == 24 || Convert.ToInt32(this.m_enemy_name) == 27 || Convert.ToInt32(this.m_enemy_name) == 28 || Convert.ToInt32(this.m_enemy_name) == 40)
 					{
-						num = -0.6f;
+						x_offset = -0.6f;
 					}
 					else
 					{
-						num = -0.46f;
+						x_offset = -0.46f;
 					}
-					base.transform.position = Vector3.MoveTowards(base.transform.position, new Vector3(this.charPos.position.x + num, this.charPos.position.y, this.charPos.position.z), Time.deltaTime * 0.9f);
+					base.transform.position = Vector3.MoveTowards(base.transform.position, new Vector3(this.charPos.position.x + x_offset, this.charPos.position.y, this.charPos.position.z), Time.deltaTime * 0.9f);
 				}
 				else if (Mathf.Abs(this.charPos.position.y - base.transform.position.y) > 0.001f && 0.2f > this.m_fDistance)
 				{
-					float num = 0f;
+					float x_offset = 0f;
 					if (this.charPos.position.x < base.transform.position.x)
 					{
 						if (Convert.ToInt32(this.m_enemy_name) == 21 || Convert.ToInt32(this.m_enemy_name) == 24 || Convert.ToInt32(this.m_enemy_name) == 27 || Convert.ToInt32(this.m_enemy_name) == 28 || Convert.ToInt32(this.m_enemy_name) == 40)
 						{
-							num = 0.7f;
+							x_offset = 0.7f;
 						}
 						else
 						{
-							num = 0.46f;
+							x_offset = 0.46f;
 						}
 					}
 					else if (Convert.ToInt32(this.m_enemy_name) == 21 || Convert.ToInt32(this.m_enemy_name) == 24 || Convert.ToInt32(this.m_enemy_name) == 27 || Convert.ToInt32(this.m_enemy_name) == 28 || Convert.ToInt32(this.m_enemy_name) == 40)
 					{
-						num = -0.7f;
+						x_offset = -0.7f;
 					}
 					else
 					{
-						num = -0.46f;
+						x_offset = -0.46f;
 					}
-					base.transform.position = Vector3.MoveTowards(base.transform.position, new Vector3(this.charPos.position.x + num, this.charPos.position.y, this.charPos.position.z), Time.deltaTime * 1.5f);
+					base.transform.position = Vector3.MoveTowards(base.transform.position, new Vector3(this.charPos.position.x + x_offset, this.charPos.position.y, this.charPos.position.z), Time.deltaTime * 1.5f);
 				}
 				else
 				{
@@ -444,14 +440,14 @@ public class M_ENEMY : MonoBehaviour
 				// 0.9 again.
 				if ((Mathf.Abs(this.charPos.position.y - base.transform.position.y) > 0.05f || 0.8f < this.m_fDistance) && !this.m_b_fire_attack)
 				{
-					float num = 0.79f;
+					float x_offset = 0.79f;
 					if (this.charPos.position.x < base.transform.position.x)
 					{
-						num = 0.79f;
+						x_offset = 0.79f;
 					}
 					else if (this.charPos.position.x >= base.transform.position.x)
 					{
-						num = -0.79f;
+						x_offset = -0.79f;
 					}
 					// Here a world-space x is compared against 530 while a local x is compared
 					// against 1300, so both coordinate spaces appear in the same test.
@@ -461,7 +457,7 @@ public class M_ENEMY : MonoBehaviour
 					}
 					else
 					{
-						base.transform.position = Vector3.MoveTowards(base.transform.position, new Vector3(this.charPos.position.x + num, this.charPos.position.y, this.charPos.position.z), Time.deltaTime * 0.8f);
+						base.transform.position = Vector3.MoveTowards(base.transform.position, new Vector3(this.charPos.position.x + x_offset, this.charPos.position.y, this.charPos.position.z), Time.deltaTime * 0.8f);
 					}
 				}
 				else
@@ -568,10 +564,10 @@ public class M_ENEMY : MonoBehaviour
 
 	public void init_fire_spr_case()
 	{
-		int num = Convert.ToInt32(this.m_enemy_name);
-		if (num == 2 || num == 6 || num == 11 || num == 13 || num == 14 || num == 15 || num == 18 || num == 19 || num == 20 || num == 26 || num == 31 || num == 33 || num == 35 || num == 42 || num == 43)
+		int enemy_no = Convert.ToInt32(this.m_enemy_name);
+		if (enemy_no == 2 || enemy_no == 6 || enemy_no == 11 || enemy_no == 13 || enemy_no == 14 || enemy_no == 15 || enemy_no == 18 || enemy_no == 19 || enemy_no == 20 || enemy_no == 26 || enemy_no == 31 || enemy_no == 33 || enemy_no == 35 || enemy_no == 42 || enemy_no == 43)
 		{
-			this.m_obj_fire.transform.GetComponent<UISprite>().spriteName = "enemy_" + string.Format("{0:00}", num) + "_attack";
+			this.m_obj_fire.transform.GetComponent<UISprite>().spriteName = "enemy_" + string.Format("{0:00}", enemy_no) + "_attack";
 			this.m_obj_fire.transform.GetComponent<UISprite>().MakePixelPerfect();
 		}
 	}
@@ -623,11 +619,11 @@ public class M_ENEMY : MonoBehaviour
 		{
 			if (V_GAME.instance.m_obj_character.transform.localRotation.y == 1f)
 			{
-				backpos = -0.08f * (float)a_critical;
+				backpos = -0.08f * a_critical;
 			}
 			else
 			{
-				backpos = 0.08f * (float)a_critical;
+				backpos = 0.08f * a_critical;
 			}
 		}
 		else if (V_GAME.instance.m_obj_character.transform.localRotation.y == 1f)

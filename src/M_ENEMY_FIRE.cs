@@ -100,7 +100,7 @@ public class M_ENEMY_FIRE : MonoBehaviour
 		}
 		base.gameObject.SetActive(true);
 		// The collider width follows the sprite, and its height is fixed at 90.
-		base.transform.GetComponent<BoxCollider>().size = new Vector3((float)base.transform.GetComponent<UISprite>().width, 90f, 0f);
+		base.transform.GetComponent<BoxCollider>().size = new Vector3(base.transform.GetComponent<UISprite>().width, 90f, 0f);
 		base.transform.position = new Vector3(a_pos.transform.position.x + this.m_f_fire_startXpos, a_pos.transform.position.y + this.m_f_fire_yPos, a_pos.transform.position.z);
 		// The tween runs for 0.2 s, and init_fire is called on finish so each shot resets itself.
 		TweenPosition twp = TweenPosition.Begin(base.gameObject, 0.2f, new Vector3(base.transform.localPosition.x, base.transform.localPosition.y + this.m_f_fire_yPos, base.transform.localPosition.z));
