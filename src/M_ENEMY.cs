@@ -54,7 +54,7 @@ public class M_ENEMY : MonoBehaviour
 		switch (this.e_state)
 		{
 			case E_ENEMYSTATE.READY:
-				this.m_fDistance = Vector3.Distance(base.gameObject.transform.position, this.charPos.position);
+				this.m_fDistance = Vector3.Distance(gameObject.transform.position, this.charPos.position);
 				this.play_enemy_move();
 				this.t2_1 += Time.deltaTime;
 				this.t3_1 += Time.deltaTime;
@@ -96,31 +96,31 @@ public class M_ENEMY : MonoBehaviour
 		float y_offset = UnityEngine.Random.Range(-100f, 100f);
 		float x = 0f;
 		float y = 0f;
-		if (y_offset + base.transform.localPosition.y < 0f && y_offset + base.transform.localPosition.y > -250f)
+		if (y_offset + transform.localPosition.y < 0f && y_offset + transform.localPosition.y > -250f)
 		{
-			y = y_offset + base.transform.localPosition.y;
+			y = y_offset + transform.localPosition.y;
 		}
-		else if (0f <= y_offset + base.transform.localPosition.y)
+		else if (0f <= y_offset + transform.localPosition.y)
 		{
 			y = 0f;
 		}
-		else if (y_offset + base.transform.localPosition.y <= -250f)
+		else if (y_offset + transform.localPosition.y <= -250f)
 		{
 			y = -250f;
 		}
-		if (x_offset + base.transform.localPosition.x < 1150f && x_offset + base.transform.localPosition.x > 0f)
+		if (x_offset + transform.localPosition.x < 1150f && x_offset + transform.localPosition.x > 0f)
 		{
-			x = x_offset + base.transform.localPosition.x;
+			x = x_offset + transform.localPosition.x;
 		}
-		else if (1150f <= x_offset + base.transform.localPosition.x)
+		else if (1150f <= x_offset + transform.localPosition.x)
 		{
 			x = 1150f;
 		}
-		else if (x_offset + base.transform.localPosition.x <= 0f)
+		else if (x_offset + transform.localPosition.x <= 0f)
 		{
 			x = 0f;
 		}
-		this.m_rand_pos = new Vector3(x, y, base.transform.localPosition.z);
+		this.m_rand_pos = new Vector3(x, y, transform.localPosition.z);
 	}
 
 	public void init_enemy(int a_level, int a_power, int a_def, int a_hp, int a_speed, int a_attack_kind)
@@ -130,12 +130,12 @@ public class M_ENEMY : MonoBehaviour
 		// The sprite prefix is split on '_' and element 1 is taken, so a prefix like
 		// "enemy_07_run" yields "07". A prefix without an underscore throws here, and a
 		// non-numeric element breaks every later Convert.ToInt32 call on m_enemy_name.
-		this.m_enemy_name_arr = base.transform.GetComponent<UISpriteAnimation>().namePrefix.Split(new char[]
+		this.m_enemy_name_arr = transform.GetComponent<UISpriteAnimation>().namePrefix.Split(new char[]
 		{
 			'_'
 		});
 		this.m_enemy_name = this.m_enemy_name_arr[1];
-		this.first_pos = base.transform.position;
+		this.first_pos = transform.position;
 		this.m_i_enemy_level = a_level;
 		this.m_i_enemy_power = a_power;
 		this.m_i_enemy_def = a_def;
@@ -148,10 +148,10 @@ public class M_ENEMY : MonoBehaviour
 		this.play_enemy_ani();
 		this.draw_score_reset();
 		this.init_fire_spr_case();
-		this.m_rand_pos = new Vector3(base.transform.localPosition.x, base.transform.localPosition.y, base.transform.localPosition.z);
-		base.transform.Find("shadow").gameObject.SetActive(true);
-		base.transform.GetComponent<TweenColor>().ResetToBeginning();
-		base.transform.GetComponent<BoxCollider>().size = new Vector3(base.transform.GetComponent<UISprite>().width, base.transform.GetComponent<UISprite>().height, 0f);
+		this.m_rand_pos = new Vector3(transform.localPosition.x, transform.localPosition.y, transform.localPosition.z);
+		transform.Find("shadow").gameObject.SetActive(true);
+		transform.GetComponent<TweenColor>().ResetToBeginning();
+		transform.GetComponent<BoxCollider>().size = new Vector3(transform.GetComponent<UISprite>().width, transform.GetComponent<UISprite>().height, 0f);
 	}
 
 	public void on_enemy_suffer(int a_power, int a_attack_case)
@@ -185,18 +185,18 @@ public class M_ENEMY : MonoBehaviour
 			// Dropping every pending Invoke keeps a queued attack release or fire from running
 			// after death. The suffer release is queued again just below, and it is what calls
 			// draw_enemy_death.
-			base.CancelInvoke();
+			CancelInvoke();
 			this.e_state = E_ENEMYSTATE.DEATH;
 		}
 		if (!G_CLIENT_DATA.instance.g_b_auto)
 		{
 			// In auto mode the stun is shorter. The release runs even when the state was never set
 			// to SUFFER, so the READY animation restarts after every hit.
-			base.Invoke("draw_enemy_suffer_release", 0.4f);
+			Invoke("draw_enemy_suffer_release", 0.4f);
 		}
 		else
 		{
-			base.Invoke("draw_enemy_suffer_release", 0.1f);
+			Invoke("draw_enemy_suffer_release", 0.1f);
 		}
 		// Can go below zero on overkill, since hp is not clamped. hp_first must be nonzero, or the
 		// division yields infinity or NaN.
@@ -233,23 +233,23 @@ public class M_ENEMY : MonoBehaviour
 		this.draw_score_label(Mathf.RoundToInt(damage), a_attack_case);
 		if (this.m_f_enemy_hp <= 0f)
 		{
-			base.CancelInvoke();
+			CancelInvoke();
 			this.e_state = E_ENEMYSTATE.DEATH;
 		}
 		if (!G_CLIENT_DATA.instance.g_b_auto)
 		{
-			base.Invoke("draw_enemy_suffer_release", 0.4f);
+			Invoke("draw_enemy_suffer_release", 0.4f);
 		}
 		else
 		{
-			base.Invoke("draw_enemy_suffer_release", 0.1f);
+			Invoke("draw_enemy_suffer_release", 0.1f);
 		}
 		this.m_slider_hp.sliderValue = this.m_f_enemy_hp / this.m_i_enemy_hp_first;
 	}
 
 	private void draw_enemy_suffer_release()
 	{
-		base.CancelInvoke("draw_enemy_suffer_release");
+		CancelInvoke("draw_enemy_suffer_release");
 		if (this.e_state != E_ENEMYSTATE.DEATH)
 		{
 			this.e_state = E_ENEMYSTATE.READY;
@@ -272,13 +272,13 @@ public class M_ENEMY : MonoBehaviour
 	/// </summary>
 	public void draw_char_enemy_depth()
 	{
-		if (base.transform.localPosition.y > 0f)
+		if (transform.localPosition.y > 0f)
 		{
-			base.transform.GetComponent<UISprite>().depth = -(int)base.transform.localPosition.y;
+			transform.GetComponent<UISprite>().depth = -(int)transform.localPosition.y;
 		}
 		else
 		{
-			base.transform.GetComponent<UISprite>().depth = Mathf.Abs((int)base.transform.localPosition.y);
+			transform.GetComponent<UISprite>().depth = Mathf.Abs((int)transform.localPosition.y);
 		}
 	}
 
@@ -306,32 +306,32 @@ public class M_ENEMY : MonoBehaviour
 		{
 			if (Convert.ToInt32(this.m_enemy_name) == 5 || Convert.ToInt32(this.m_enemy_name) == 16 || Convert.ToInt32(this.m_enemy_name) == 34 || Convert.ToInt32(this.m_enemy_name) == 40)
 			{
-				base.Invoke("on_fire_enemy1", 0.5f);
+				Invoke("on_fire_enemy1", 0.5f);
 			}
 			else
 			{
-				base.Invoke("on_fire_enemy1", 0.2f);
+				Invoke("on_fire_enemy1", 0.2f);
 			}
 		}
 		else if (Convert.ToInt32(this.m_enemy_name) == 11 || Convert.ToInt32(this.m_enemy_name) == 15 || Convert.ToInt32(this.m_enemy_name) == 20 || Convert.ToInt32(this.m_enemy_name) == 26 || Convert.ToInt32(this.m_enemy_name) == 31 || Convert.ToInt32(this.m_enemy_name) == 14 || Convert.ToInt32(this.m_enemy_name) == 19 || Convert.ToInt32(this.m_enemy_name) == 42)
 		{
-			base.Invoke("on_fire_enemy2", 0.5f);
+			Invoke("on_fire_enemy2", 0.5f);
 		}
 		else
 		{
-			base.Invoke("on_fire_enemy2", 0.2f);
+			Invoke("on_fire_enemy2", 0.2f);
 		}
-		base.Invoke("play_enemy_attack_release", 1.2f);
+		Invoke("play_enemy_attack_release", 1.2f);
 	}
 
 	public void on_fire_enemy1()
 	{
-		this.m_obj_fire.on_fire(base.gameObject.transform, this.m_i_enemy_power, 5f, Convert.ToInt32(this.m_enemy_name), 0);
+		this.m_obj_fire.on_fire(gameObject.transform, this.m_i_enemy_power, 5f, Convert.ToInt32(this.m_enemy_name), 0);
 	}
 
 	public void on_fire_enemy2()
 	{
-		this.m_obj_fire.on_fire(base.gameObject.transform, this.m_i_enemy_power, 5f, Convert.ToInt32(this.m_enemy_name), 1);
+		this.m_obj_fire.on_fire(gameObject.transform, this.m_i_enemy_power, 5f, Convert.ToInt32(this.m_enemy_name), 1);
 	}
 
 	private void play_enemy_attack_release()
@@ -343,19 +343,19 @@ public class M_ENEMY : MonoBehaviour
 
 	public void play_enemy_move()
 	{
-		if (this.charPos.position.x < base.transform.position.x)
+		if (this.charPos.position.x < transform.position.x)
 		{
 			if (!this.m_b_rotation_y)
 			{
-				base.transform.rotation = Quaternion.Euler(base.transform.rotation.x, 180f, 0f);
-				base.transform.Find("hp").transform.GetComponent<M_ROTATIONY>().rotateY();
+				transform.rotation = Quaternion.Euler(transform.rotation.x, 180f, 0f);
+				transform.Find("hp").transform.GetComponent<M_ROTATIONY>().rotateY();
 				this.m_b_rotation_y = true;
 			}
 		}
 		else if (this.m_b_rotation_y)
 		{
-			base.transform.rotation = Quaternion.Euler(base.transform.rotation.x, 0f, 0f);
-			base.transform.Find("hp").transform.GetComponent<M_ROTATIONY>().rotateY();
+			transform.rotation = Quaternion.Euler(transform.rotation.x, 0f, 0f);
+			transform.Find("hp").transform.GetComponent<M_ROTATIONY>().rotateY();
 			this.m_b_rotation_y = false;
 		}
 		// The enemy engages only when the player is within 0.9 world units, or once it has been
@@ -366,18 +366,18 @@ public class M_ENEMY : MonoBehaviour
 			{
 				// Local x beyond 1400 is treated as off the play area, and the enemy is pulled
 				// quickly toward the player instead of walking.
-				if (base.transform.localPosition.x > 1400f)
+				if (transform.localPosition.x > 1400f)
 				{
-					base.transform.position = Vector3.Lerp(base.transform.position, new Vector3(this.charPos.position.x - 0.3f, this.charPos.position.y, this.charPos.position.z), Time.deltaTime * 15f);
+					transform.position = Vector3.Lerp(transform.position, new Vector3(this.charPos.position.x - 0.3f, this.charPos.position.y, this.charPos.position.z), Time.deltaTime * 15f);
 					return;
 				}
 				// The enemy moves to a point beside the player on the side it approaches from, and
 				// punches only once the y values match within 0.001, or when the distance falls
 				// between 0.2 and 0.25.
-				if (Mathf.Abs(this.charPos.position.y - base.transform.position.y) > 0.001f && 0.25f < this.m_fDistance)
+				if (Mathf.Abs(this.charPos.position.y - transform.position.y) > 0.001f && 0.25f < this.m_fDistance)
 				{
 					float x_offset = 0f;
-					if (this.charPos.position.x < base.transform.position.x)
+					if (this.charPos.position.x < transform.position.x)
 					{
 						if (Convert.ToInt32(this.m_enemy_name) == 21 || Convert.ToInt32(this.m_enemy_name) == 24 || Convert.ToInt32(this.m_enemy_name) == 27 || Convert.ToInt32(this.m_enemy_name) == 28 || Convert.ToInt32(this.m_enemy_name) == 40)
 						{
@@ -396,12 +396,12 @@ public class M_ENEMY : MonoBehaviour
 					{
 						x_offset = -0.46f;
 					}
-					base.transform.position = Vector3.MoveTowards(base.transform.position, new Vector3(this.charPos.position.x + x_offset, this.charPos.position.y, this.charPos.position.z), Time.deltaTime * 0.9f);
+					transform.position = Vector3.MoveTowards(transform.position, new Vector3(this.charPos.position.x + x_offset, this.charPos.position.y, this.charPos.position.z), Time.deltaTime * 0.9f);
 				}
-				else if (Mathf.Abs(this.charPos.position.y - base.transform.position.y) > 0.001f && 0.2f > this.m_fDistance)
+				else if (Mathf.Abs(this.charPos.position.y - transform.position.y) > 0.001f && 0.2f > this.m_fDistance)
 				{
 					float x_offset = 0f;
-					if (this.charPos.position.x < base.transform.position.x)
+					if (this.charPos.position.x < transform.position.x)
 					{
 						if (Convert.ToInt32(this.m_enemy_name) == 21 || Convert.ToInt32(this.m_enemy_name) == 24 || Convert.ToInt32(this.m_enemy_name) == 27 || Convert.ToInt32(this.m_enemy_name) == 28 || Convert.ToInt32(this.m_enemy_name) == 40)
 						{
@@ -420,7 +420,7 @@ public class M_ENEMY : MonoBehaviour
 					{
 						x_offset = -0.46f;
 					}
-					base.transform.position = Vector3.MoveTowards(base.transform.position, new Vector3(this.charPos.position.x + x_offset, this.charPos.position.y, this.charPos.position.z), Time.deltaTime * 1.5f);
+					transform.position = Vector3.MoveTowards(transform.position, new Vector3(this.charPos.position.x + x_offset, this.charPos.position.y, this.charPos.position.z), Time.deltaTime * 1.5f);
 				}
 				else
 				{
@@ -430,34 +430,34 @@ public class M_ENEMY : MonoBehaviour
 			}
 			else
 			{
-				if (base.transform.localPosition.x > 1400f)
+				if (transform.localPosition.x > 1400f)
 				{
-					base.transform.position = Vector3.Lerp(base.transform.position, new Vector3(this.charPos.position.x - 0.6f, this.charPos.position.y, this.charPos.position.z), Time.deltaTime * 15f);
+					transform.position = Vector3.Lerp(transform.position, new Vector3(this.charPos.position.x - 0.6f, this.charPos.position.y, this.charPos.position.z), Time.deltaTime * 15f);
 					return;
 				}
 				// m_b_fire_attack latches after a shot so the ranged enemy does not keep
 				// re-entering the approach branch. It is cleared only once the distance reaches
 				// 0.9 again.
-				if ((Mathf.Abs(this.charPos.position.y - base.transform.position.y) > 0.05f || 0.8f < this.m_fDistance) && !this.m_b_fire_attack)
+				if ((Mathf.Abs(this.charPos.position.y - transform.position.y) > 0.05f || 0.8f < this.m_fDistance) && !this.m_b_fire_attack)
 				{
 					float x_offset = 0.79f;
-					if (this.charPos.position.x < base.transform.position.x)
+					if (this.charPos.position.x < transform.position.x)
 					{
 						x_offset = 0.79f;
 					}
-					else if (this.charPos.position.x >= base.transform.position.x)
+					else if (this.charPos.position.x >= transform.position.x)
 					{
 						x_offset = -0.79f;
 					}
 					// Here a world-space x is compared against 530 while a local x is compared
 					// against 1300, so both coordinate spaces appear in the same test.
-					if (this.charPos.position.x > 530f || base.transform.localPosition.x > 1300f)
+					if (this.charPos.position.x > 530f || transform.localPosition.x > 1300f)
 					{
-						base.transform.position = Vector3.MoveTowards(base.transform.position, new Vector3(this.charPos.position.x - 0.79f, this.charPos.position.y, this.charPos.position.z), Time.deltaTime * 0.8f);
+						transform.position = Vector3.MoveTowards(transform.position, new Vector3(this.charPos.position.x - 0.79f, this.charPos.position.y, this.charPos.position.z), Time.deltaTime * 0.8f);
 					}
 					else
 					{
-						base.transform.position = Vector3.MoveTowards(base.transform.position, new Vector3(this.charPos.position.x + x_offset, this.charPos.position.y, this.charPos.position.z), Time.deltaTime * 0.8f);
+						transform.position = Vector3.MoveTowards(transform.position, new Vector3(this.charPos.position.x + x_offset, this.charPos.position.y, this.charPos.position.z), Time.deltaTime * 0.8f);
 					}
 				}
 				else
@@ -476,7 +476,7 @@ public class M_ENEMY : MonoBehaviour
 			{
 				this.m_b_fire_attack = false;
 			}
-			base.transform.localPosition = Vector3.Lerp(base.transform.localPosition, this.m_rand_pos, Time.deltaTime * 1f);
+			transform.localPosition = Vector3.Lerp(transform.localPosition, this.m_rand_pos, Time.deltaTime * 1f);
 		}
 	}
 
@@ -486,12 +486,12 @@ public class M_ENEMY : MonoBehaviour
 	/// </summary>
 	public void draw_enemy_death()
 	{
-		base.transform.GetComponent<UISprite>().depth = -200;
-		base.transform.GetComponent<TweenColor>().ResetToBeginning();
-		base.transform.Find("shadow").gameObject.SetActive(false);
+		transform.GetComponent<UISprite>().depth = -200;
+		transform.GetComponent<TweenColor>().ResetToBeginning();
+		transform.Find("shadow").gameObject.SetActive(false);
 		G_SOUND.instance.play_character_sound(7);
 		V_GAME.instance.check_enemy_all_death();
-		base.transform.Find("hp").gameObject.SetActive(false);
+		transform.Find("hp").gameObject.SetActive(false);
 		this.play_enemy_ani();
 	}
 
@@ -500,38 +500,38 @@ public class M_ENEMY : MonoBehaviour
 		switch (this.e_state)
 		{
 			case E_ENEMYSTATE.READY:
-				base.transform.GetComponent<UISpriteAnimation>().loop = true;
+				transform.GetComponent<UISpriteAnimation>().loop = true;
 				// Prefixes are rebuilt from the two-digit enemy number, so the sprite atlas must
 				// contain names like enemy_07_run, enemy_07_attack_, enemy_07_damage_ and
 				// enemy_07_death.
-				base.transform.GetComponent<UISpriteAnimation>().namePrefix = "enemy_" + string.Format("{0:00}", Convert.ToInt32(this.m_enemy_name)) + "_run";
-				base.transform.GetComponent<UISpriteAnimation>().ResetToBeginning();
-				base.transform.GetComponent<UISpriteAnimation>().Play();
+				transform.GetComponent<UISpriteAnimation>().namePrefix = "enemy_" + string.Format("{0:00}", Convert.ToInt32(this.m_enemy_name)) + "_run";
+				transform.GetComponent<UISpriteAnimation>().ResetToBeginning();
+				transform.GetComponent<UISpriteAnimation>().Play();
 				this.m_obj_effect.SetActive(false);
 				break;
 			case E_ENEMYSTATE.ATTACK:
-				base.transform.GetComponent<UISpriteAnimation>().frameIndex = 0;
-				base.transform.GetComponent<UISpriteAnimation>().loop = false;
-				base.transform.GetComponent<UISpriteAnimation>().namePrefix = "enemy_" + string.Format("{0:00}", Convert.ToInt32(this.m_enemy_name)) + "_attack_";
-				base.transform.GetComponent<UISpriteAnimation>().ResetToBeginning();
-				base.transform.GetComponent<UISpriteAnimation>().Play();
+				transform.GetComponent<UISpriteAnimation>().frameIndex = 0;
+				transform.GetComponent<UISpriteAnimation>().loop = false;
+				transform.GetComponent<UISpriteAnimation>().namePrefix = "enemy_" + string.Format("{0:00}", Convert.ToInt32(this.m_enemy_name)) + "_attack_";
+				transform.GetComponent<UISpriteAnimation>().ResetToBeginning();
+				transform.GetComponent<UISpriteAnimation>().Play();
 				this.m_obj_effect.SetActive(false);
 				break;
 			case E_ENEMYSTATE.SUFFER:
-				base.transform.GetComponent<UISpriteAnimation>().loop = true;
-				base.transform.GetComponent<UISpriteAnimation>().namePrefix = "enemy_" + string.Format("{0:00}", Convert.ToInt32(this.m_enemy_name)) + "_damage_";
-				base.transform.GetComponent<UISpriteAnimation>().ResetToBeginning();
-				base.transform.GetComponent<UISpriteAnimation>().Play();
+				transform.GetComponent<UISpriteAnimation>().loop = true;
+				transform.GetComponent<UISpriteAnimation>().namePrefix = "enemy_" + string.Format("{0:00}", Convert.ToInt32(this.m_enemy_name)) + "_damage_";
+				transform.GetComponent<UISpriteAnimation>().ResetToBeginning();
+				transform.GetComponent<UISpriteAnimation>().Play();
 				this.m_obj_score.SetActive(true);
 				this.m_obj_score.transform.GetComponent<TweenAlpha>().Play();
 				this.m_obj_score.transform.GetComponent<TweenScale>().Play();
 				this.m_obj_score.transform.GetComponent<TweenPosition>().Play();
 				break;
 			case E_ENEMYSTATE.DEATH:
-				base.transform.GetComponent<UISpriteAnimation>().loop = false;
-				base.transform.GetComponent<UISpriteAnimation>().namePrefix = "enemy_" + string.Format("{0:00}", Convert.ToInt32(this.m_enemy_name)) + "_death";
-				base.transform.GetComponent<UISpriteAnimation>().ResetToBeginning();
-				base.transform.GetComponent<UISpriteAnimation>().Play();
+				transform.GetComponent<UISpriteAnimation>().loop = false;
+				transform.GetComponent<UISpriteAnimation>().namePrefix = "enemy_" + string.Format("{0:00}", Convert.ToInt32(this.m_enemy_name)) + "_death";
+				transform.GetComponent<UISpriteAnimation>().ResetToBeginning();
+				transform.GetComponent<UISpriteAnimation>().Play();
 				this.m_obj_effect.SetActive(false);
 				break;
 		}
@@ -545,7 +545,7 @@ public class M_ENEMY : MonoBehaviour
 	public void draw_score_label(int a_score, int a_attack_case)
 	{
 		// A new SCORE label is instantiated for every hit and is never destroyed here.
-		this.m_label_obj = NGUITools.AddChild(base.gameObject, Resources.Load("SCORE") as GameObject);
+		this.m_label_obj = NGUITools.AddChild(gameObject, Resources.Load("SCORE") as GameObject);
 		this.m_label_obj.transform.rotation = Quaternion.Euler(0f, 0f, 0f);
 		this.m_label_obj.transform.GetComponent<UILabel>().text = a_score.ToString();
 		// Case 3 marks a critical hit: the label turns red and the body colour tween plays, then
@@ -553,8 +553,8 @@ public class M_ENEMY : MonoBehaviour
 		if (a_attack_case == 3)
 		{
 			this.m_label_obj.transform.GetComponent<UILabel>().color = new Color(255f, 0f, 0f, 255f);
-			base.transform.GetComponent<TweenColor>().PlayForward();
-			base.Invoke("resetTweenColor", 0.8f);
+			transform.GetComponent<TweenColor>().PlayForward();
+			Invoke("resetTweenColor", 0.8f);
 		}
 		else
 		{
@@ -595,13 +595,13 @@ public class M_ENEMY : MonoBehaviour
 				// This is set after on_enemy_suffer has already run, so it affects the next hit's
 				// auto-mode stun check rather than this one.
 				this.b_spcial_suffer = true;
-				base.StartCoroutine(this.on_suffer_backMove(3));
+				StartCoroutine(this.on_suffer_backMove(3));
 			}
 			else
 			{
 				this.b_spcial_suffer = false;
 				this.on_enemy_suffer(other.gameObject.transform.GetComponent<M_CHARACTER_FIRE>().m_i_power, 1);
-				base.StartCoroutine(this.on_suffer_backMove(1));
+				StartCoroutine(this.on_suffer_backMove(1));
 			}
 		}
 	}
@@ -634,11 +634,11 @@ public class M_ENEMY : MonoBehaviour
 		{
 			backpos = 0.03f;
 		}
-		base.transform.position = new Vector3(base.transform.position.x + backpos, base.transform.position.y, base.transform.position.z);
+		transform.position = new Vector3(transform.position.x + backpos, transform.position.y, transform.position.z);
 	}
 
 	private void resetTweenColor()
 	{
-		base.transform.GetComponent<TweenColor>().ResetToBeginning();
+		transform.GetComponent<TweenColor>().ResetToBeginning();
 	}
 }

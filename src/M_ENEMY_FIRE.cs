@@ -19,11 +19,11 @@ public class M_ENEMY_FIRE : MonoBehaviour
 	/// </summary>
 	private void init_fire()
 	{
-		base.transform.localPosition = this.m_pos_firstPos;
+		transform.localPosition = this.m_pos_firstPos;
 		this.b_fire = false;
 		this.m_b_crash = false;
-		base.transform.GetComponent<UISprite>().enabled = true;
-		base.gameObject.SetActive(false);
+		transform.GetComponent<UISprite>().enabled = true;
+		gameObject.SetActive(false);
 		this.m_i_attack_kind = 1;
 	}
 
@@ -34,13 +34,13 @@ public class M_ENEMY_FIRE : MonoBehaviour
 		{
 			this.m_f_fireDistance = a_f_fireDistance * 0.03f;
 			this.m_f_fire_xPos = 1f;
-			base.transform.GetComponent<UISprite>().enabled = false;
+			transform.GetComponent<UISprite>().enabled = false;
 		}
 		else
 		{
 			this.m_f_fireDistance = a_f_fireDistance * 0.03f;
 			this.m_f_fire_xPos = 1f;
-			base.transform.GetComponent<UISprite>().enabled = true;
+			transform.GetComponent<UISprite>().enabled = true;
 		}
 		this.m_i_attack_kind = a_fire_kind;
 		// This overwrites the distances set above; the real distance is assigned per fire kind
@@ -67,18 +67,18 @@ public class M_ENEMY_FIRE : MonoBehaviour
 			{
 				this.m_f_fire_xAxis = 1f;
 				this.m_f_fireDistance = a_f_fireDistance * 30f;
-				base.transform.rotation = Quaternion.Euler(0f, 0f, 0f);
+				transform.rotation = Quaternion.Euler(0f, 0f, 0f);
 				this.m_f_fire_startXpos = 0.1f;
 			}
 			else
 			{
 				this.m_f_fire_xAxis = -1f;
 				this.m_f_fireDistance = a_f_fireDistance * 30f;
-				base.transform.rotation = Quaternion.Euler(0f, 180f, 0f);
+				transform.rotation = Quaternion.Euler(0f, 180f, 0f);
 				this.m_f_fire_startXpos = -0.1f;
 			}
-			base.transform.GetComponent<UISprite>().enabled = false;
-			base.transform.GetComponent<UISprite>().spriteName = "char_02_attack";
+			transform.GetComponent<UISprite>().enabled = false;
+			transform.GetComponent<UISprite>().spriteName = "char_02_attack";
 		}
 		else
 		{
@@ -86,27 +86,27 @@ public class M_ENEMY_FIRE : MonoBehaviour
 			{
 				this.m_f_fire_xAxis = 1f;
 				this.m_f_fireDistance = a_f_fireDistance * 50f;
-				base.transform.rotation = Quaternion.Euler(0f, 0f, 0f);
+				transform.rotation = Quaternion.Euler(0f, 0f, 0f);
 				this.m_f_fire_startXpos = 0.1f;
 			}
 			else
 			{
 				this.m_f_fire_xAxis = -1f;
 				this.m_f_fireDistance = a_f_fireDistance * 50f;
-				base.transform.rotation = Quaternion.Euler(0f, 180f, 0f);
+				transform.rotation = Quaternion.Euler(0f, 180f, 0f);
 				this.m_f_fire_startXpos = -0.1f;
 			}
-			base.transform.GetComponent<UISprite>().enabled = true;
+			transform.GetComponent<UISprite>().enabled = true;
 		}
-		base.gameObject.SetActive(true);
+		gameObject.SetActive(true);
 		// The collider width follows the sprite, and its height is fixed at 90.
-		base.transform.GetComponent<BoxCollider>().size = new Vector3(base.transform.GetComponent<UISprite>().width, 90f, 0f);
-		base.transform.position = new Vector3(a_pos.transform.position.x + this.m_f_fire_startXpos, a_pos.transform.position.y + this.m_f_fire_yPos, a_pos.transform.position.z);
+		transform.GetComponent<BoxCollider>().size = new Vector3(transform.GetComponent<UISprite>().width, 90f, 0f);
+		transform.position = new Vector3(a_pos.transform.position.x + this.m_f_fire_startXpos, a_pos.transform.position.y + this.m_f_fire_yPos, a_pos.transform.position.z);
 		// The tween runs for 0.2 s, and init_fire is called on finish so each shot resets itself.
-		TweenPosition twp = TweenPosition.Begin(base.gameObject, 0.2f, new Vector3(base.transform.localPosition.x, base.transform.localPosition.y + this.m_f_fire_yPos, base.transform.localPosition.z));
-		twp.from = new Vector3(base.transform.localPosition.x + this.m_f_fire_startXpos, base.transform.localPosition.y + this.m_f_fire_yPos, base.transform.localPosition.z);
-		twp.to = new Vector3(base.transform.localPosition.x + this.m_f_fire_startXpos + this.m_f_fire_xAxis * this.m_f_fireDistance, base.transform.localPosition.y + this.m_f_fire_yPos, base.transform.localPosition.z);
-		twp.eventReceiver = base.gameObject;
+		TweenPosition twp = TweenPosition.Begin(gameObject, 0.2f, new Vector3(transform.localPosition.x, transform.localPosition.y + this.m_f_fire_yPos, transform.localPosition.z));
+		twp.from = new Vector3(transform.localPosition.x + this.m_f_fire_startXpos, transform.localPosition.y + this.m_f_fire_yPos, transform.localPosition.z);
+		twp.to = new Vector3(transform.localPosition.x + this.m_f_fire_startXpos + this.m_f_fire_xAxis * this.m_f_fireDistance, transform.localPosition.y + this.m_f_fire_yPos, transform.localPosition.z);
+		twp.eventReceiver = gameObject;
 		twp.callWhenFinished = "init_fire";
 	}
 
