@@ -425,7 +425,7 @@ public class G_DB : MonoBehaviour {
 		// draw, and the value is gold, an equip_no, or a char_no. For example,
 		// "1200,700&30,100&31,60&9,140" gives 1200 gold with a weight of 700 out of 1000 (70%).
 		// Fewer than four groups throws here.
-		string[] reward_list = System.Convert.ToString(select_game_stage_json.GetField("stage_reward1").str).Split('&');
+		string[] reward_list = select_game_stage_json.GetField("stage_reward1").str.Split('&');
 
 		string[] item1_list = reward_list[0].Split(',');
 		string[] item2_list = reward_list[1].Split(',');

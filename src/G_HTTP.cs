@@ -1310,7 +1310,7 @@ public class G_HTTP : MonoBehaviour
             C_Login myObject = new C_Login();
             myObject = JsonUtility.FromJson<C_Login>(www.text);
             string result = myObject.ErrorCode;
-            string[] serverTime = myObject.Time.ToString().Split(' ');
+            string[] serverTime = myObject.Time.Split(' ');
             string result_time = serverTime[0];
             string ver = myObject.Ver;
 

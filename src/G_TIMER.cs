@@ -249,10 +249,10 @@ public class G_TIMER : MonoBehaviour
 	{
 		System.TimeSpan timeDifference = UnbiasedTime.Instance.Now() - saussageTimerEndTimestamp;
 
-		int cort = (int)(System.Convert.ToDouble(timeDifference.TotalSeconds) / System.Convert.ToDouble(m_saussageTime));
-		if(cort > 0)
+		int count = (int)(timeDifference.TotalSeconds / m_saussageTime);
+		if(count > 0)
 		{
-			G_CLIENT.instance.send_cs_update_saussage(G_CLIENT_DATA.instance.getset_id, cort);
+			G_CLIENT.instance.send_cs_update_saussage(G_CLIENT_DATA.instance.getset_id, count);
 		}
 	}
 
@@ -260,10 +260,10 @@ public class G_TIMER : MonoBehaviour
 	{
 		System.TimeSpan timeDifference = keyTimerEndTimestamp - UnbiasedTime.Instance.Now();
 		
-		int cort = System.Convert.ToInt32(System.Math.Ceiling(System.Convert.ToDouble(timeDifference.TotalSeconds) / System.Convert.ToDouble(m_keyTime)));
-		if(cort <= 0)
+		int count = System.Convert.ToInt32(System.Math.Ceiling(timeDifference.TotalSeconds / m_keyTime));
+		if(count <= 0)
 		{
-			for(int i = cort; i <= 0; i++)
+			for(int i = count; i <= 0; i++)
 				G_DB.instance.update_key(1);
 			
 			on_keyTime_reset();

@@ -427,7 +427,7 @@ public class M_CHARACTER : MonoBehaviour
 
 	public void draw_score_label(int a_score)
 	{
-		GameObject tmp = (GameObject)NGUITools.AddChild(this.gameObject, Resources.Load("SCORE") as GameObject);
+		GameObject tmp = NGUITools.AddChild(this.gameObject, Resources.Load("SCORE") as GameObject);
 		tmp.transform.GetComponent<UILabel>().text = a_score.ToString();
 		tmp.transform.GetComponent<TweenAlpha>().ResetToBeginning();
 		tmp.transform.GetComponent<TweenScale>().ResetToBeginning();
